@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class DropableSeed
+{
+    public int neededLevel;
+    public GameObject seed;
+}

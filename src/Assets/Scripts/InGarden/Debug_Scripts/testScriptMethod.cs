@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class testScriptMethod : MonoBehaviour
+{
+    public void test()
+    {
+        Debug.Log("kj,");
+    }
+}
