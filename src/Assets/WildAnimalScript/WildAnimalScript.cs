@@ -97,14 +97,14 @@ public class WildAnimalScript : MonoBehaviour
         timeHour = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<TimeScript>().hours;
         timeDay = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<TimeScript>().days;
 
-        int GardenSizeX1 = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<TimeScript>().GardenSizeX1;
-        int GardenSizeX2 = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<TimeScript>().GardenSizeX2;
-        int GardenSizeZ1 = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<TimeScript>().GardenSizeZ1;
-        int GardenSizeZ2 = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<TimeScript>().GardenSizeZ2;
-        int CompleteAreaSizeX1 = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<TimeScript>().CompleteAreaSizeX1;
-        int CompleteAreaSizeX2 = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<TimeScript>().CompleteAreaSizeX2;
-        int CompleteAreaSizeZ1 = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<TimeScript>().CompleteAreaSizeZ1;
-        int CompleteAreaSizeZ2 = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<TimeScript>().CompleteAreaSizeZ2;
+        float GardenSizeX1 = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<TimeScript>().GardenSizeX1;
+        float GardenSizeX2 = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<TimeScript>().GardenSizeX2;
+        float GardenSizeZ1 = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<TimeScript>().GardenSizeZ1;
+        float GardenSizeZ2 = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<TimeScript>().GardenSizeZ2;
+        float CompleteAreaSizeX1 = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<TimeScript>().CompleteAreaSizeX1;
+        float CompleteAreaSizeX2 = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<TimeScript>().CompleteAreaSizeX2;
+        float CompleteAreaSizeZ1 = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<TimeScript>().CompleteAreaSizeZ1;
+        float CompleteAreaSizeZ2 = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<TimeScript>().CompleteAreaSizeZ2;
 
         
         //if the goal object is close enough, act on it depending on its tag

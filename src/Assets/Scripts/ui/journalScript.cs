@@ -455,7 +455,7 @@ public class jornalScript : MonoBehaviour
         groundForLove[] checkGround = objectShowing.GetComponent<AnimalScript>().groundLove;
         inGardenForLove[] checkGarden = objectShowing.GetComponent<AnimalScript>().inGardenLove;
         eatForLove[] checkEat = objectShowing.GetComponent<AnimalScript>().eatLove;
-        string checkHouseInGarden = objectShowing.GetComponent<AnimalScript>().houseInGarden;
+        bool checkHouseInGarden = objectShowing.GetComponent<AnimalScript>().houseInGarden;
 
         //Clears need ui
         ResetUILayer();

@@ -1,0 +1,10 @@
+public enum Tools
+{
+    hand,
+    seeder,
+    water,
+    shovel,
+    terrainPack,
+    builder,
+    seller
+}

@@ -1,0 +1,5 @@
+public enum dayTime
+{
+    isDay,
+    isNight
+}

@@ -1,0 +1,6 @@
+public enum terrain
+{
+    Grass,
+    Ground,
+    Sand
+}
