@@ -28,4 +28,30 @@ public class LevelTests
         Assert.Equal(Color.white, GameObject.Find("AchievementMessage").GetComponent<Image>().color);
         Assert.Equal(15, levels.xp);
     }
+
+    [Fact]
+    public void LevelThresholdsAndGardenExpansion()
+    {
+        Game.Start();
+        LevelManager levels = Game.Find<LevelManager>("MainCamera");
+        TimeScript time = Game.Find<TimeScript>("MainCamera");
+
+        levels.xp = 9;
+        string screen = Game.Play("wait 1\nscreen");
+        Assert.Equal(0, levels.level);
+        Assert.Contains("MainCanvas/Fraction: \"9/10\"", screen);
+        Assert.Equal(20, time.GardenSizeX1);
+
+        levels.xp = 10;
+        screen = Game.Play("wait 1\nscreen");
+        Assert.Equal(1, levels.level);
+        Assert.Contains("MainCanvas/Fraction: \"0/20\"", screen);
+        Assert.Equal(new[] { 15f, 65f, 15f, 65f }, new[] { time.GardenSizeX1, time.GardenSizeX2, time.GardenSizeZ1, time.GardenSizeZ2 });
+
+        levels.xp = 35;
+        screen = Game.Play("wait 1\nscreen");
+        Assert.Equal(2, levels.level);
+        Assert.Contains("MainCanvas/Fraction: \"5/30\"", screen);
+        Assert.Equal(15, time.GardenSizeX1);
+    }
 }
