@@ -21,7 +21,10 @@ namespace UnityEngine
 
     public class Object
     {
-        [NonSerialized] internal bool destroyed;
+        // The engine's own state: private fields behind ref properties, so that reflection over a
+        // game class (ComponentExtensions.GetCopyOf) does not see it, as in Unity.
+        [NonSerialized] bool destroyedField;
+        internal ref bool destroyed => ref destroyedField;
         [NonSerialized] string objectName = "";
 
         public virtual string name { get => objectName; set => objectName = value; }
@@ -168,8 +171,11 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        [NonSerialized] internal GameObject gameObjectRef;
-        [NonSerialized] internal bool awoken, enabledState;
+        [NonSerialized] GameObject gameObjectField;
+        [NonSerialized] bool awokenField, enabledStateField;
+        internal ref GameObject gameObjectRef => ref gameObjectField;
+        internal ref bool awoken => ref awokenField;
+        internal ref bool enabledState => ref enabledStateField;
 
         public GameObject gameObject => gameObjectRef;
         public Transform transform => gameObjectRef.transform;
@@ -195,7 +201,8 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        [NonSerialized] internal bool enabledSelf = true;
+        [NonSerialized] bool enabledSelfField = true;
+        internal ref bool enabledSelf => ref enabledSelfField;
 
         public bool enabled
         {
@@ -213,7 +220,8 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        [NonSerialized] internal bool started;
+        [NonSerialized] bool startedField;
+        internal ref bool started => ref startedField;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.Start(this, routine);
         public static void print(object message) => Debug.Log(message);
