@@ -44,7 +44,7 @@ public class TimeScript : MonoBehaviour
     void Start()
     {
         terrainScript = GameObject.FindGameObjectWithTag("Ground").GetComponent<TerrainScript>();
-        timer = 1 / timeScale;
+        timer = 1f / timeScale;
     }
     void Update()
     {
@@ -74,7 +74,7 @@ public class TimeScript : MonoBehaviour
 
         if (timer <= 0)
         {
-            timer = 1 / timeScale;
+            timer = 1f / timeScale;
 
             minutes += 1f;
 
