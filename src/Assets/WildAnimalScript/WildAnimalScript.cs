@@ -762,6 +762,7 @@ public class WildAnimalScript : MonoBehaviour
 
     private void SetDestination(Vector3 destPos)
     {
+        agent.isStopped = false;
         if (goalObject != null && goalObject.tag == "Animal")
         {
             Debug.Log("goal is animal");
