@@ -1,0 +1,181 @@
+using System;
+using System.Globalization;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class HandToolTests
+{
+    static Transform Cursor => GameObject.Find("Cursor").transform;
+    static HandCursor Hand => Game.Find<HandCursor>("Cursor");
+    static bool Halo => ((Behaviour)Cursor.GetComponent("Halo")).enabled;
+
+    // Steers the cursor with the axes until it is within reach of a point, as a player watching the screen would,
+    // then lets go of the stick.
+    static void MoveTo(Func<Vector3> target, float reach)
+    {
+        for (int i = 0; i < 300; i++)
+        {
+            Vector3 d = target() - Cursor.position;
+            if (Math.Abs(d.x) < reach && Math.Abs(d.z) < reach)
+            {
+                break;
+            }
+            Game.Play("axis Horizontal " + Axis(d.x) + "\naxis Vertical " + Axis(d.z) + "\nwait 1");
+        }
+        Game.Play("axis Horizontal 0\naxis Vertical 0\nwait 8");
+    }
+
+    static void MoveTo(float x, float z) => MoveTo(() => new Vector3(x, 0, z), 0.1f);
+
+    // Onto a thing, till its box overlaps the cursor (onto the middle of one that walks): the cursor then follows it.
+    static void MoveTo(string name, float reach = 0.6f) => MoveTo(() => GameObject.Find(name).transform.position, reach);
+
+    static string Axis(float distance) => Math.Clamp(distance / 0.5f, -1f, 1f).ToString(CultureInfo.InvariantCulture);
+
+    [Fact]
+    public void J07_CarryPlacesOnAllowedGroundOnly()
+    {
+        Game.Start();
+        MoveTo("Bench");
+        Assert.Contains("follows Bench carries -", Game.Play("screen"));
+        Assert.Contains("carries Bench", Game.Play("press AButton\nscreen"));
+
+        MoveTo(32, 32); // soil: the bench may not stand there
+        Game.Play("press AButton");
+        Assert.True(Halo);
+        Assert.Contains("carries Bench", Game.Play("wait 5\nscreen"));
+
+        MoveTo("Stone"); // over another object
+        Assert.True(Halo);
+        Assert.Contains("carries Bench", Game.Play("press AButton\nwait 5\nscreen"));
+
+        MoveTo(36, 43); // grass
+        string screen = Game.Play("press AButton\nwait 5\nscreen");
+        Assert.Contains("Bench (Object) bench at 36.0 43.0", screen);
+        Assert.Contains("carries -", screen);
+        Assert.False(Halo);
+    }
+
+    [Fact]
+    public void J08_SownSeedsGrowDeployAndDropFruits()
+    {
+        Game.Start();
+        LevelManager levels = Game.Find<LevelManager>("MainCamera");
+        Sow("CarrotSeed", 32, 32);
+        Assert.Contains("carrotPlant(Clone) (Plant) carrotPlant at 32.0 32.0", Game.Play("screen"));
+        Sow("AppleSeed", 34, 32);
+        Assert.Contains("appleTree(Clone) (Tree) appleTree at 34.0 32.0", Game.Play("screen"));
+        Assert.True(levels.plantAchievements[0].seeded && levels.plantAchievements[1].seeded);
+
+        string screen = Game.Play("wait 300\nscreen");
+        Assert.DoesNotContain("carrotPlant(Clone)", screen);
+        Assert.Contains("carrot(Clone) (Item) carrot at 32.0 32.0", screen);
+        Assert.Contains("apple(Clone) (Item) apple at 33.0 31.0", screen);
+        Assert.Contains("apple(Clone) (Item) apple at 35.0 31.0", screen);
+        Assert.True(levels.plantAchievements[0].grown && levels.plantAchievements[1].grown && levels.plantAchievements[2].grown);
+        Assert.True(levels.itemAchievements[2].produced);
+    }
+
+    [Fact]
+    public void J08_UnwateredPlantDiesDry()
+    {
+        Game.Start();
+        GameObject.Find("CarrotSeed").GetComponent<SeedScript>().plant.GetComponent<DeploymentPlantScript>().neededHours = 30;
+        Sow("CarrotSeed", 32, 32);
+        Assert.Contains("MainCanvas/waterBar(Clone): [waterBarLevel1]", Game.Play("wait 700\nscreen")); // night: water 1 of 2
+        string screen = Game.Play("wait 600\nscreen"); // day: water 0
+        Assert.DoesNotContain("carrotPlant(Clone)", screen);
+        Assert.DoesNotContain("waterBar", screen);
+    }
+
+    [Fact]
+    public void J09_LedAnimalEatsAndGoesIntoItsBuilding()
+    {
+        Game.Start();
+        AnimalScript rabbit = Game.Find<AnimalScript>("Rabbit");
+        rabbit.countOfEatForProducing = 2; // two produce meals eaten before
+        MoveTo("Rabbit", 0.1f);
+        Game.Play("press AButton");
+        Transform mark = GameObject.Find("animalCursor(Clone)").transform;
+        Assert.True(mark.Find("default").gameObject.activeSelf);
+        Assert.Equal(rabbit.transform.position, mark.position);
+
+        MoveTo("Carrot 2");
+        string screen = Game.Play("press AButton\nwait 80\nscreen");
+        Assert.DoesNotContain("Carrot 2", screen);
+        Assert.Equal(1, rabbit.eatLove[0].eatedObjects);
+        Assert.True(rabbit.readyForProducing);
+        Assert.True(mark == null);
+
+        MoveTo("Rabbit", 0.1f);
+        Game.Play("press AButton");
+        MoveTo("HutchSign");
+        Game.Play("press AButton\nwait 60");
+        Assert.False(rabbit.gameObject.activeSelf);
+        Assert.Contains("wool(Clone) (Item) wool at 56.0 52.0", Game.Play("wait 60\nscreen"));
+    }
+
+    [Fact]
+    public void J10_AButtonOpensAndClosesTheGate()
+    {
+        Game.Start();
+        WallGateScript gate = Game.Find<WallGateScript>("Gate");
+        MoveTo("Gate");
+        Game.Play("press AButton");
+        Assert.True(gate.doorOpen);
+        Assert.False(gate.obstacle.enabled);
+        Game.Play("press AButton");
+        Assert.False(gate.doorOpen);
+        Assert.True(gate.obstacle.enabled);
+    }
+
+    [Fact]
+    public void J11_CharactersTalkAndTheSeedCharacterDropsASeed()
+    {
+        Game.Start();
+        Game.Play("wait 30");
+        MoveTo("TutorialCharacter", 0.1f);
+        string screen = Game.Play("press AButton\nscreen");
+        Assert.Contains("MainCanvas/SpeechBubble/Text: \"Welcome! Carry the seed to the soil and plant it with B.\"", screen);
+        Assert.DoesNotContain("SpeechBubble", Game.Play("press AButton\nwait 2\nscreen"));
+
+        MoveTo("SeedCharacter", 0.1f);
+        Assert.Contains("MainCanvas/SpeechBubble/Text: \"Here, take a seed!\"", Game.Play("press AButton\nscreen"));
+        screen = Game.Play("press AButton\nwait 2\nscreen");
+        Assert.DoesNotContain("SpeechBubble", screen);
+        Assert.Matches("(carrot|daisy)Seed\\(Clone\\) \\(Seed\\)", screen);
+    }
+
+    [Fact]
+    public void J12_FruitPressTakesAFruitAndGivesItsProduct()
+    {
+        Game.Start();
+        CarryToPress("Apple");
+        string screen = Game.Play("press AButton\nwait 2\nscreen");
+        Assert.DoesNotContain("Apple (Item)", screen);
+        Assert.Contains("appleJuice(Clone) (Item) appleJuice at 52.0 38.0", screen);
+        Assert.Contains("carries -", screen);
+        Assert.True(Game.Find<LevelManager>("MainCamera").itemAchievements[0].produced);
+
+        CarryToPress("Carrot");
+        screen = Game.Play("press AButton\nwait 2\nscreen");
+        Assert.Contains("carries Carrot", screen);
+        Assert.Single(GameObject.FindObjectsOfType<rootPrefabProperties>(), thing => thing.prefabName == "appleJuice");
+    }
+
+    static void CarryToPress(string item)
+    {
+        MoveTo(item);
+        Game.Play("press AButton");
+        MoveTo("pressEntery");
+    }
+
+    static void Sow(string seed, float x, float z)
+    {
+        MoveTo(seed);
+        Game.Play("press AButton");
+        MoveTo(x, z);
+        Game.Play("press BButton\nwait 2");
+    }
+}
