@@ -171,6 +171,77 @@ public class HandToolTests
         MoveTo("pressEntery");
     }
 
+    [Fact]
+    public void J13_InfoPanelShowsPlantsAndAnimals()
+    {
+        Game.Start();
+        MoveTo("Daisy");
+        string screen = Game.Play("press YButton\nscreen");
+        Assert.Contains("MainCanvas/InfoPanel/ObjectName: \"daisy\"\nMainCanvas/InfoPanel/ObjectCategory: \"Flower\"", screen);
+        Assert.Contains("MainCanvas/InfoPanel/PlantView/Grown: \"Has grown: False\"\nMainCanvas/InfoPanel/PlantView/Progress: \"0h/1h\"", screen);
+        screen = Game.Play("press BButton\nscreen");
+        Assert.DoesNotContain("InfoPanel", screen);
+        Assert.Contains("MainCanvas/Money: \"$100\"", screen);
+
+        MoveTo("Rabbit", 0.1f);
+        screen = Game.Play("press YButton\nscreen");
+        Assert.Contains("MainCanvas/InfoPanel/ObjectName: \"Rabbit\"\nMainCanvas/InfoPanel/ObjectCategory: \"rabbit\"", screen);
+        Assert.Contains("requirement(Clone): \"Has eaten carrot(0/1)\"\nMainCanvas/InfoPanel/requirements/requirement(Clone)/Image: [notMet]", screen);
+        Assert.Contains("requirement(Clone): \"Have a rabbithouse in garden\"\nMainCanvas/InfoPanel/requirements/requirement(Clone)/Image: [met]", screen);
+        screen = Game.Play("click info\nscreen");
+        Assert.DoesNotContain("InfoPanel", screen);
+        Assert.Contains("MainCanvas/Journal/pageAnimalInfo/headline: \"rabbit\"", screen);
+    }
+
+    // checkAble2Ground: AButton puts down by the thing's ObjectScript rules, BButton sows by its SeedScript rules;
+    // the middle and the four corners of the thing's box must all be allowed ground.
+    [Theory]
+    [InlineData("Bench", 48, 28, "AButton", false)] // sand
+    [InlineData("Bench", 35.3f, 32, "AButton", false)] // middle on grass, left corners on soil
+    [InlineData("CarrotSeed", 36, 43, "AButton", true)] // a seed put down: its object rules allow grass
+    [InlineData("CarrotSeed", 36, 43, "BButton", false)] // sown: its seed rules do not
+    [InlineData("CarrotSeed", 48, 28, "BButton", false)] // nor sand
+    [InlineData("CarrotSeed", 30.3f, 32, "BButton", false)] // middle on soil, left corners on grass
+    public void GroundRulesForPlacingAndSowing(string thing, float x, float z, string button, bool allowed)
+    {
+        Game.Start();
+        MoveTo(thing);
+        Game.Play("press AButton");
+        MoveTo(x, z);
+        string screen = Game.Play("press " + button + "\nwait 5\nscreen");
+        Assert.Contains(allowed ? "carries -" : "carries " + thing, screen);
+    }
+
+    // FruitPressScript.Operate gives the product of the entry matching the fruit, whichever its place in the list,
+    // and refuses what none matches; the hand offers it only carried items, not seeds.
+    [Fact]
+    public void FruitPressTakesOnlyTheFruitsItKnows()
+    {
+        Game.Start();
+        FruitPressScript press = Game.Find<FruitPressScript>("pressEntery");
+        LevelManager levels = Game.Find<LevelManager>("MainCamera");
+        GameObject wool = GameObject.Find("RabbitHutch").GetComponent<SpecialBuildingScript>().productOfAnimal;
+        press.fruitsToProducts.Insert(0, new fruitToProduct { fruitPrefabName = "carrotSeed", product = wool });
+
+        Assert.False(press.Operate("daisyBlossom"));
+        Assert.False(press.Operate("Apple"));
+        string screen = Game.Play("wait 1\nscreen");
+        Assert.DoesNotContain("appleJuice(Clone)", screen);
+        Assert.DoesNotContain("wool(Clone)", screen);
+        Assert.False(levels.itemAchievements[0].produced || levels.itemAchievements[1].produced);
+
+        Assert.True(press.Operate("apple"));
+        screen = Game.Play("wait 1\nscreen");
+        Assert.Contains("appleJuice(Clone) (Item) appleJuice at 52.0 38.0", screen);
+        Assert.DoesNotContain("wool(Clone)", screen);
+        Assert.True(levels.itemAchievements[0].produced);
+
+        CarryToPress("CarrotSeed");
+        screen = Game.Play("press AButton\nwait 2\nscreen");
+        Assert.Contains("carries CarrotSeed", screen);
+        Assert.DoesNotContain("wool(Clone)", screen);
+    }
+
     static void Sow(string seed, float x, float z)
     {
         MoveTo(seed);
