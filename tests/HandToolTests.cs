@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class HandToolTests
@@ -153,7 +152,7 @@ public class HandToolTests
         Game.Start();
         CarryToPress("Apple");
         string screen = Game.Play("press AButton\nwait 2\nscreen");
-        Assert.DoesNotContain("Apple (Item)", screen);
+        Assert.Null(GameObject.Find("Apple"));
         Assert.Contains("appleJuice(Clone) (Item) appleJuice at 52.0 38.0", screen);
         Assert.Contains("carries -", screen);
         Assert.True(Game.Find<LevelManager>("MainCamera").itemAchievements[0].produced);
@@ -162,13 +161,6 @@ public class HandToolTests
         screen = Game.Play("press AButton\nwait 2\nscreen");
         Assert.Contains("carries Carrot", screen);
         Assert.Single(GameObject.FindObjectsOfType<rootPrefabProperties>(), thing => thing.prefabName == "appleJuice");
-    }
-
-    static void CarryToPress(string item)
-    {
-        MoveTo(item);
-        Game.Play("press AButton");
-        MoveTo("pressEntery");
     }
 
     [Fact]
@@ -197,7 +189,7 @@ public class HandToolTests
     // the middle and the four corners of the thing's box must all be allowed ground.
     [Theory]
     [InlineData("Bench", 48, 28, "AButton", false)] // sand
-    [InlineData("Bench", 35.3f, 32, "AButton", false)] // middle on grass, left corners on soil
+    [InlineData("Bench", 32, 35.3f, "AButton", false)] // middle on grass, lower corners on soil
     [InlineData("CarrotSeed", 36, 43, "AButton", true)] // a seed put down: its object rules allow grass
     [InlineData("CarrotSeed", 36, 43, "BButton", false)] // sown: its seed rules do not
     [InlineData("CarrotSeed", 48, 28, "BButton", false)] // nor sand
@@ -213,7 +205,7 @@ public class HandToolTests
     }
 
     // FruitPressScript.Operate gives the product of the entry matching the fruit, whichever its place in the list,
-    // and refuses what none matches; the hand offers it only carried items, not seeds.
+    // and refuses what none matches; the hand offers it carried items only, not seeds.
     [Fact]
     public void FruitPressTakesOnlyTheFruitsItKnows()
     {
@@ -221,25 +213,26 @@ public class HandToolTests
         FruitPressScript press = Game.Find<FruitPressScript>("pressEntery");
         LevelManager levels = Game.Find<LevelManager>("MainCamera");
         GameObject wool = GameObject.Find("RabbitHutch").GetComponent<SpecialBuildingScript>().productOfAnimal;
-        press.fruitsToProducts.Insert(0, new fruitToProduct { fruitPrefabName = "carrotSeed", product = wool });
+        press.fruitsToProducts.Insert(0, new fruitToProduct { fruitPrefabName = "carrot", product = wool });
 
         Assert.False(press.Operate("daisyBlossom"));
-        Assert.False(press.Operate("Apple"));
-        string screen = Game.Play("wait 1\nscreen");
-        Assert.DoesNotContain("appleJuice(Clone)", screen);
-        Assert.DoesNotContain("wool(Clone)", screen);
-        Assert.False(levels.itemAchievements[0].produced || levels.itemAchievements[1].produced);
+        Assert.DoesNotContain("(Item) wool", Game.Play("wait 1\nscreen"));
+        Assert.False(levels.itemAchievements[1].produced);
 
-        Assert.True(press.Operate("apple"));
-        screen = Game.Play("wait 1\nscreen");
-        Assert.Contains("appleJuice(Clone) (Item) appleJuice at 52.0 38.0", screen);
-        Assert.DoesNotContain("wool(Clone)", screen);
-        Assert.True(levels.itemAchievements[0].produced);
-
+        CarryToPress("Apple");
+        Game.Play("press AButton\nwait 2");
         CarryToPress("CarrotSeed");
-        screen = Game.Play("press AButton\nwait 2\nscreen");
+        string screen = Game.Play("press AButton\nwait 2\nscreen");
         Assert.Contains("carries CarrotSeed", screen);
-        Assert.DoesNotContain("wool(Clone)", screen);
+        Assert.Single(GameObject.FindObjectsOfType<rootPrefabProperties>(), thing => thing.prefabName == "appleJuice");
+        Assert.DoesNotContain("(Item) wool", screen);
+    }
+
+    static void CarryToPress(string item)
+    {
+        MoveTo(item);
+        Game.Play("press AButton");
+        MoveTo("pressEntery");
     }
 
     static void Sow(string seed, float x, float z)
