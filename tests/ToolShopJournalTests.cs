@@ -246,7 +246,7 @@ public class ToolShopJournalTests
         // a wild rabbit that would be sellable by its properties, held under the cursor
         GameObject wild = GameObject.Find("rabbit(Clone)");
         wild.GetComponent<rootPrefabProperties>().notSellable = false;
-        wild.GetComponent<NavMeshAgent>().isStopped = true;
+        wild.GetComponent<NavMeshAgent>().enabled = false;
         wild.transform.position = new Vector3(40, 0, 40);
         screen = Game.Play(Move(1, 0, 8) + "press AButton\nwait 1\nscreen");
         Assert.Contains("rabbit(Clone) (Animal) rabbit at 40.0 40.0 wild", screen);
