@@ -84,11 +84,7 @@ public static class GardenScene
         {
             treeGrowth.fruitSpawnboxes[i] = Obj("fruitSpawnbox" + i, appleTree, "Untagged", i % 2 == 0 ? -1f : 1f, i < 2 ? -1f : 1f);
         }
-        treeGrowth.waterBarPrefab = waterBar;
-        treeGrowth.waterBarLevel1 = Named<Sprite>("waterBarLevel1");
-        treeGrowth.waterBarLevel2 = Named<Sprite>("waterBarLevel2");
-        treeGrowth.waterBarLevel3 = Named<Sprite>("waterBarLevel3");
-        treeGrowth.waterBarLevel4 = Named<Sprite>("waterBarLevel4");
+        WaterBar(treeGrowth, waterBar);
         treeGrowth.anim = Model(appleTree).GetComponent<Animator>();
 
         GameObject daisy = Thing("daisy", "Flower", 0);
@@ -763,13 +759,14 @@ public static class GardenScene
         return seed;
     }
 
-    static void WaterBar(DeploymentPlantScript plant, GameObject waterBar)
+    // The water bar of a plant or a tree: both scripts name its fields alike.
+    static void WaterBar(MonoBehaviour plant, GameObject waterBar)
     {
-        plant.waterBarPrefab = waterBar;
-        plant.waterBarLevel1 = Named<Sprite>("waterBarLevel1");
-        plant.waterBarLevel2 = Named<Sprite>("waterBarLevel2");
-        plant.waterBarLevel3 = Named<Sprite>("waterBarLevel3");
-        plant.waterBarLevel4 = Named<Sprite>("waterBarLevel4");
+        plant.GetType().GetField("waterBarPrefab").SetValue(plant, waterBar);
+        for (int level = 1; level <= 4; level++)
+        {
+            plant.GetType().GetField("waterBarLevel" + level).SetValue(plant, Named<Sprite>("waterBarLevel" + level));
+        }
     }
 
     // An animal: wild at first (its WildAnimalScript), resident once its AnimalScript runs.
