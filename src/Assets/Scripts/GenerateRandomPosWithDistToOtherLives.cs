@@ -4,7 +4,7 @@ using UnityEngine;
 public class GenerateRandomPosWithDistToOtherLives : MonoBehaviour
 {
     public float minDistance = 2f;
-    public int maxTries = 20;
+    private const int maxTries = 20;
 
     private Dictionary<GameObject, Vector3> positionsOfAnimals = new Dictionary<GameObject, Vector3>();
 
