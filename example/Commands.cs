@@ -47,7 +47,7 @@ public static class Commands
                 Host.SetMouse(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
                 break;
             case "click":
-                Click(words[1]);
+                Click(words[1], words.Length > 2 ? int.Parse(words[2]) : 1);
                 Host.Frame();
                 break;
             case "wait":
@@ -77,12 +77,13 @@ public static class Commands
         }
     }
 
-    // The pointer clicks the first active button of that name, as the event system would.
-    public static bool Click(string name)
+    // The pointer clicks the n-th active button of that name (the first is 1), in the order `screen` lists them,
+    // as the event system would.
+    public static bool Click(string name, int n = 1)
     {
         foreach (Button button in GameObject.Find("MainCanvas").GetComponentsInChildren<Button>())
         {
-            if (button.gameObject.name == name && button.gameObject.activeInHierarchy)
+            if (button.gameObject.name == name && button.gameObject.activeInHierarchy && --n == 0)
             {
                 button.onClick.Invoke();
                 return true;

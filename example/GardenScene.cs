@@ -73,7 +73,7 @@ public static class GardenScene
 
         GameObject appleTree = Thing("appleTree", "Tree", 0);
         TreeScript treeGrowth = Add<TreeScript>(appleTree);
-        treeGrowth.neededHours = 3;
+        treeGrowth.neededHours = 24;
         treeGrowth.lives = 3;
         treeGrowth.isDamageAble = true;
         treeGrowth.fruitStartGrowPeriodInHour = 1;
@@ -110,7 +110,7 @@ public static class GardenScene
         WildDefaults(wildRabbit, rabbit, juiceFX, confettiFX);
         wildRabbit.groundVisit = new[] { new groundForVisit { GroundInGarden = "grass", needInGarden = 100 } };
         wildRabbit.inGardenVisit = new[] { new inGardenForVisit { PrefabInGarden = "daisy", countOfInGarden = 1 } };
-        wildRabbit.eatSesshaft = new[] { new eatForSesshaft { PrefabEat = "carrot", countOfEat = 1 } };
+        wildRabbit.eatSesshaft = new[] { new eatForSesshaft { PrefabEat = "carrot", countOfEat = 1 }, new eatForSesshaft { PrefabEat = "daisy", countOfEat = 1 } };
         AnimalScript rabbitLife = rabbit.GetComponent<AnimalScript>();
         rabbitLife.eatLove = new[] { new eatForLove { PrefabEat = "carrot", countOfEat = 1 } };
         rabbitLife.eatVariant = "apple";
@@ -272,13 +272,12 @@ public static class GardenScene
         shop.fruits = new[] { Product("apple", 8, apple) };
         shop.products = new[] { Product("bench", 15, bench), Product("sour bonbon", 5, sourBonbon), Product("medicine", 10, medicine), Product("apple juice", 30, appleJuice) };
         shop.products[3].onlySellIfAchieved = true;
-        shop.buildings = new[] { Product("fence", 10, fence), Product("rabbit house", 40, rabbitHouse), Product("rabbit hutch", 60, rabbitHutch) };
+        shop.buildings = new[] { Product("fence", 10, fence), Product("rabbit house", 40, rabbitHouse), Product("rabbit hutch", 60, rabbitHutch, 1) };
         shop.buildings[0].building = true;
         shop.buildings[0].repeatedPlacement = true;
         shop.buildings[1].building = true;
         shop.buildings[1].onlyOneSellable = true;
         shop.buildings[2].building = true;
-        shop.buildings[2].onlySellIfAchieved = true;
         shopUI.SetActive(false);
 
         // journal
@@ -587,6 +586,9 @@ public static class GardenScene
         sign.transform.position = new Vector3(54, 0, 50);
         Add<BoxCollider>(sign);
         Add<SpecialBuildingSignLinker>(sign).buildingToLink = hutchInGarden;
+        rootPrefabProperties signProperties = Add<rootPrefabProperties>(sign);
+        signProperties.prefabName = "hutchSign";
+        signProperties.notSellable = true;
         Place(fruitPress, "FruitPress", 52, 40);
 
         GameObject gate = Root("Gate", "SpecialOperationElement");

@@ -28,7 +28,7 @@ public class HandToolTests
     static void MoveTo(float x, float z) => MoveTo(() => new Vector3(x, 0, z), 0.1f);
 
     // Onto a thing, till its box overlaps the cursor (onto the middle of one that walks): the cursor then follows it.
-    static void MoveTo(string name, float reach = 0.6f) => MoveTo(() => GameObject.Find(name).transform.position, reach);
+    internal static void MoveTo(string name, float reach = 0.6f) => MoveTo(() => GameObject.Find(name).transform.position, reach);
 
     static string Axis(float distance) => Math.Clamp(distance / 0.5f, -1f, 1f).ToString(CultureInfo.InvariantCulture);
 
@@ -67,9 +67,15 @@ public class HandToolTests
         Assert.Contains("appleTree(Clone) (Tree) appleTree at 34.0 32.0", Game.Play("screen"));
         Assert.True(levels.plantAchievements[0].seeded && levels.plantAchievements[1].seeded);
 
-        string screen = Game.Play("wait 300\nscreen");
+        // the tree grows for a day, through two day/night turns: watered once, it keeps water
+        TreeScript tree = Game.Find<TreeScript>("appleTree(Clone)");
+        Game.Play("press XButton\naxis Vertical 1\nwait 1\naxis Vertical 0\npress Mouse0\nwait 1\npress AButton\nwait 1");
+        Assert.Equal(3, tree.watherLevel);
+
+        string screen = Game.Play("wait 1620\nscreen");
         Assert.DoesNotContain("carrotPlant(Clone)", screen);
         Assert.Contains("carrot(Clone) (Item) carrot at 32.0 32.0", screen);
+        Assert.Contains("appleTree(Clone) (Tree)", screen);
         Assert.Contains("apple(Clone) (Item) apple at 33.0 31.0", screen);
         Assert.Contains("apple(Clone) (Item) apple at 35.0 31.0", screen);
         Assert.True(levels.plantAchievements[0].grown && levels.plantAchievements[1].grown && levels.plantAchievements[2].grown);
@@ -77,14 +83,13 @@ public class HandToolTests
     }
 
     [Fact]
-    public void J08_UnwateredPlantDiesDry()
+    public void J08_UnwateredTreeDiesDry()
     {
         Game.Start();
-        GameObject.Find("CarrotSeed").GetComponent<SeedScript>().plant.GetComponent<DeploymentPlantScript>().neededHours = 30;
-        Sow("CarrotSeed", 32, 32);
+        Sow("AppleSeed", 32, 32);
         Assert.Contains("MainCanvas/waterBar(Clone): [waterBarLevel1]", Game.Play("wait 700\nscreen")); // night: water 1 of 2
         string screen = Game.Play("wait 600\nscreen"); // day: water 0
-        Assert.DoesNotContain("carrotPlant(Clone)", screen);
+        Assert.DoesNotContain("appleTree(Clone)", screen);
         Assert.DoesNotContain("waterBar", screen);
     }
 
@@ -94,6 +99,13 @@ public class HandToolTests
         Game.Start();
         AnimalScript rabbit = Game.Find<AnimalScript>("Rabbit");
         rabbit.countOfEatForProducing = 2; // two produce meals eaten before
+        LeadTo("Rabbit", "HutchSign"); // not ready to produce: it turns away at the sign
+        Game.Play("wait 40");
+        Vector3 atSign = rabbit.transform.position;
+        Assert.True(rabbit.goalObject == null && rabbit.anim.GetCurrentAnimatorStateInfo(0).IsName("sad"));
+        Game.Play("wait 60"); // and walks on at its next walk
+        Assert.True(Vector3.Distance(atSign, rabbit.transform.position) > 2);
+
         MoveTo("Rabbit", 0.1f);
         Game.Play("press AButton");
         Transform mark = GameObject.Find("animalCursor(Clone)").transform;
@@ -233,6 +245,14 @@ public class HandToolTests
         MoveTo(item);
         Game.Play("press AButton");
         MoveTo("pressEntery");
+    }
+
+    static void LeadTo(string animal, string target)
+    {
+        MoveTo(animal, 0.1f);
+        Game.Play("press AButton");
+        MoveTo(target);
+        Game.Play("press AButton");
     }
 
     static void Sow(string seed, float x, float z)

@@ -21,7 +21,7 @@ public class ToolShopJournalTests
 
     static string Tool(string axis, int direction) => Pick("XButton", axis, direction);
 
-    static string Special(string axis, int direction) => Pick("Select", axis, direction);
+    internal static string Special(string axis, int direction) => Pick("Select", axis, direction);
 
     // The README's first steps: carry the carrot seed onto the soil and plant it at (32, 32).
     const string SowCarrot = "wait 2\n" + "axis Vertical 1\nwait 8\naxis Vertical 0\nwait 8\npress AButton\n"
@@ -150,12 +150,12 @@ public class ToolShopJournalTests
         Assert.Contains("products/product(Clone)/Text: \"daisy seeds    5\"", screen);
         Assert.DoesNotContain("apple seeds", screen);
 
-        screen = Game.Play("click product(Clone)\nwait 1\nscreen");
-        Assert.Contains("carries carrotSeed(Clone)", screen);
+        screen = Game.Play("click product(Clone) 2\nwait 1\nscreen");
+        Assert.Contains("carries daisySeed(Clone)", screen);
         Assert.Contains("MainCanvas/Money: \"$100\"", screen);
 
-        screen = Game.Play(Move(0, 1, 4, 0) + "press AButton\nwait 1\nscreen");
-        Assert.Contains("carrotSeed(Clone) (Seed) carrotSeed at 40.0 42.0", screen);
+        screen = Game.Play(Move(-1, -1, 16, 1) + "press BButton\nwait 2\nscreen");
+        Assert.Contains("daisy(Clone) (Flower) daisy at 32.0 32.0", screen);
         Assert.Contains("MainCanvas/Money: \"$95\"", screen);
 
         screen = Game.Play(Special("Horizontal", -1) + "click Buildings\nclick product(Clone)\nwait 1\nscreen");
@@ -164,17 +164,24 @@ public class ToolShopJournalTests
         Assert.Contains("tool hand", screen);
         Assert.DoesNotContain("fence", screen);
         Assert.Equal(95, Money());
+
+        // from level 1 (P counts the ground, so the wild rabbit visits) the rabbit hutch is offered;
+        // XButton first closes the tool menu that the cancelling XButton opened
+        screen = Game.Play("press XButton\nkey P\nwait 100\n" + Special("Horizontal", -1) + "click Buildings\nscreen");
+        Assert.Contains("MainCanvas/LevelStar/Level: \"1\"", screen);
+        Assert.Contains("Text: \"rabbit hutch    60\"", screen);
     }
 
     [Fact]
     public void J20_JournalShowsSeededPlantsAndAppearedAnimals()
     {
         Game.Start();
-        string screen = Game.Play(Special("Vertical", -1) + "click plants\nscreen");
-        Assert.Contains("pagePlants/list/entry(Clone)/Text: \"daisy\"", screen);
-        Assert.DoesNotContain("carrotPlant", screen);
+        string screen = Game.Play(SowCarrot + "wait 200\n" + Special("Vertical", -1) + "click plants\nscreen");
+        Assert.Contains("pagePlants/list/entry(Clone)/Text: \"carrotPlant\"\nMainCanvas/Journal/pagePlants/list/entry(Clone): []\n"
+            + "MainCanvas/Journal/pagePlants/list/entry(Clone)/Text: \"daisy\"", screen);
+        Assert.DoesNotContain("appleTree", screen);
 
-        screen = Game.Play("click entry(Clone)\nscreen");
+        screen = Game.Play("click entry(Clone) 2\nscreen");
         Assert.Contains("pagePlantInfo/achievementInfoGrown: \"A daisy growed\"", screen);
         Assert.Contains("pagePlantInfo/PanelCountInGarden: \"In garden: 1\"", screen);
         Assert.Contains("pagePlantInfo/PanelObjectCategory: \"Flower\"", screen);
@@ -183,13 +190,16 @@ public class ToolShopJournalTests
         screen = Game.Play("click back\nclick animals\nclick entry(Clone)\nscreen");
         Assert.Contains("pageAnimalInfo/headline: \"rabbit\"", screen);
         Assert.Contains("pageAnimalInfo/PanelCountInGarden: \"In garden: 2\"", screen);
-        foreach (string line in new[] { "visited garden", "got sesshaft", "had romance\"", "Variant of rabbit" })
+        Assert.Contains("requirement(Clone): \"Have in garden daisy(1)\"", screen);
+
+        screen = Game.Play("click back\nclick animals\nclick entry(Clone) 2\nscreen");
+        Assert.Contains("pageAnimalInfo/headline: \"fox\"", screen);
+        foreach (string line in new[] { "fox visited garden", "got sesshaft", "had romance\"", "Variant of fox" })
         {
             Assert.Contains(line, screen);
         }
-        Assert.Contains("requirement(Clone): \"Have in garden daisy(1)\"", screen);
-        Assert.Contains("requirement(Clone): \"Has eaten carrot(1)\"", Game.Play("click resident\nscreen"));
-        Assert.Contains("requirement(Clone): \"Have a rabbithouse in garden\"", Game.Play("click romance\nscreen"));
+        Assert.Contains("requirement(Clone): \"Has eaten rabbit(1)\"", Game.Play("click resident\nscreen"));
+        Assert.Contains("requirement(Clone): \"Have a foxhouse in garden\"", Game.Play("click romance\nscreen"));
         Assert.Contains("requirement(Clone): \"????\"", Game.Play("click variant\nscreen"));
 
         screen = Game.Play("press BButton\nscreen");

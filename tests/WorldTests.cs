@@ -42,9 +42,6 @@ public class WorldTests
 
     static string ScreenLine(string name) => Game.Play("screen").Split('\n').First(l => l.StartsWith(name + " "));
 
-    static GameObject ShopPrefab(string productName) =>
-        Game.Find<HandCursor>("Cursor").shop.products.First(p => p.productName == productName).prefab;
-
     [Fact]
     public void J22_KeyPDrawsTheBorderAndCountsTheGround()
     {
@@ -69,10 +66,15 @@ public class WorldTests
         Assert.Contains("MainCanvas/AchievementMessage/Text: \"A rabbit appeared\"", screen);
         Assert.Contains("rabbit(Clone) (Animal) rabbit at 10.0 10.0 wild", screen);
 
+        // it eats a carrot and the blossom that it harvests from the grown daisy
+        WildAnimalScript wild = Game.Find<WildAnimalScript>("rabbit(Clone)");
         Game.Play("key P");
         Assert.True(WaitFor(() => Levels.animalAchievements[0].sesshaft, 300));
         Assert.True(Levels.animalAchievements[0].visit);
         Assert.True(GameObject.Find("Carrot") == null);
+        Assert.Equal(1, wild.eatSesshaft[1].eatedObjects);
+        Assert.False(Exists("daisyBlossom"));
+        Assert.NotNull(GameObject.Find("Daisy"));
         Assert.EndsWith("resident", ScreenLine("rabbit(Clone)"));
 
         // the fox (level 1) eats a rabbit through its life candy, then settles
@@ -93,6 +95,14 @@ public class WorldTests
         Assert.True(WaitFor(() => first.agent.hasPath && second.agent.hasPath, 30));
         Assert.True(Vector3.Distance(first.agent.destination, second.agent.destination) >= 2);
         Assert.True(Clock.coordinateInGarden(first.agent.destination.x, first.agent.destination.z));
+
+        // a bought sour bonbon, led to when the rabbit stands, makes it sick; bought medicine heals it
+        Assert.True(WaitFor(() => !first.agent.hasPath, 60));
+        LeadToBought(2, "sourBonbon(Clone)");
+        Assert.True(WaitFor(() => first.isSick && first.sickFX.activeSelf, 60));
+        LeadToBought(3, "medicine(Clone)");
+        Assert.True(WaitFor(() => !first.isSick && !first.sickFX.activeSelf, 60));
+        Assert.Equal(85, Clock.money);
 
         Lead(first.gameObject, GameObject.Find("Carrot 2"));
         Lead(second.gameObject, GameObject.Find("Carrot"));
@@ -115,8 +125,20 @@ public class WorldTests
         Assert.Equal(6, Clock.hours);
     }
 
+    // Buys the n-th row of the shop's products, puts it down beside the rabbit "Rabbit" and leads the rabbit to it, as a player would.
+    static void LeadToBought(int row, string bought)
+    {
+        Game.Play(ToolShopJournalTests.Special("Horizontal", -1) + "click Products\nclick product(Clone) " + row + "\nwait 1");
+        HandToolTests.MoveTo("Rabbit", 0.1f);
+        Game.Play("axis Horizontal -1\nwait 4\naxis Horizontal 0\nwait 1\npress AButton\nwait 1");
+        HandToolTests.MoveTo("Rabbit", 0.1f);
+        Game.Play("press AButton");
+        HandToolTests.MoveTo(bought);
+        Game.Play("press AButton");
+    }
+
     [Fact]
-    public void ResidentsProduceInTheirBuildingChangeVariantAndFallSick()
+    public void ResidentsProduceInTheirBuildingAndChangeVariant()
     {
         Game.Start();
         GameObject rabbit = GameObject.Find("Rabbit");
@@ -140,12 +162,6 @@ public class WorldTests
         Assert.True(WaitFor(() => life.variant, 100));
         Assert.True(Levels.animalAchievements[0].variant);
         Assert.Equal("rabbitVariant", life.model.GetComponent<MeshRenderer>().material.name);
-
-        Vector3 near = rabbit.transform.position + new Vector3(2, 0, 0);
-        Lead(rabbit, UnityEngine.Object.Instantiate(ShopPrefab("sour bonbon"), near, Quaternion.identity));
-        Assert.True(WaitFor(() => life.isSick && life.sickFX.activeSelf, 20));
-        Lead(rabbit, UnityEngine.Object.Instantiate(ShopPrefab("medicine"), near, Quaternion.identity));
-        Assert.True(WaitFor(() => !life.isSick && !life.sickFX.activeSelf, 20));
     }
 
     [Fact]
@@ -163,27 +179,20 @@ public class WorldTests
         Assert.Equal(bird.normalSpeed, bird.agent.speed);
     }
 
-    // A flower is eaten through its blossom: counted for residence, or, by a sour animal going for its tag, left lying.
-    [Theory]
-    [InlineData(false)]
-    [InlineData(true)]
-    public void WildAnimalsEatAFlowerThroughItsBlossom(bool sour)
+    // A sour animal going for things of its tag harvests a grown flower, but leaves the blossom lying when no need counts it.
+    [Fact]
+    public void SourAnimalLeavesTheBlossomOfAFlowerItDoesNotNeed()
     {
         StartCounted();
-        WildAnimalScript wild = Game.Find<WildAnimalScript>("rabbit(Clone)");
-        if (sour)
-        {
-            GameObject fox = Game.Find<wildAnimalSpawner>("MainCamera").animalsToSpawn[1].animalPrefab;
-            wild = UnityEngine.Object.Instantiate(fox, new Vector3(40, 0, 46), Quaternion.identity).GetComponent<SourAnimalScript>();
-        }
-        wild.eatSesshaft = new[] { new eatForSesshaft { PrefabEat = sour ? "mouse" : "daisy", countOfEat = 1 } };
+        GameObject fox = Game.Find<wildAnimalSpawner>("MainCamera").animalsToSpawn[1].animalPrefab;
+        WildAnimalScript wild = UnityEngine.Object.Instantiate(fox, new Vector3(40, 0, 46), Quaternion.identity).GetComponent<SourAnimalScript>();
+        wild.eatSesshaft = new[] { new eatForSesshaft { PrefabEat = "mouse", countOfEat = 1 } };
         Assert.True(WaitFor(() => wild.nextGoalObject != null, 600));
         Assert.Equal("daisyBlossom", wild.nextGoalObject.GetComponent<rootPrefabProperties>().prefabName);
         Assert.False(Game.Find<FlowerScript>("Daisy").flowerGrown);
         Game.Play("wait 30");
-        Assert.Equal(sour, Exists("daisyBlossom"));
-        Assert.Equal(sour ? 0 : 1, wild.eatSesshaft[0].eatedObjects);
-        Assert.Equal(!sour, Levels.animalAchievements[0].sesshaft);
+        Assert.True(Exists("daisyBlossom"));
+        Assert.Equal(0, wild.eatSesshaft[0].eatedObjects);
     }
 
     [Fact]
@@ -274,6 +283,7 @@ public class WorldTests
         wild.inGardenSesshaft = new[] { new inGardenForSesshaft { PrefabInGarden = "bench", countOfInGarden = needBenches } };
         wild.eatSesshaft[0].countOfEat = 2;
         wild.eatSesshaft[0].eatedObjects = eaten + 1;
+        wild.eatSesshaft[1].eatedObjects = 1; // the daisy's blossom
         Game.Play("wait 1");
         Assert.Equal((25, 1), (wild.groundSesshaft[0].foundInGarden, wild.inGardenSesshaft[0].foundedObjects));
         Assert.Equal(2 - (eaten + 1), wild.objectsAnimalNeedToEatInGarden.Count);
