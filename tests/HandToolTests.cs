@@ -30,7 +30,7 @@ public class HandToolTests
     // Onto a thing, till its box overlaps the cursor (onto the middle of one that walks): the cursor then follows it.
     static void MoveTo(string name, float reach = 0.6f) => MoveTo(() => GameObject.Find(name).transform.position, reach);
 
-    static string Axis(float distance) => Math.Clamp(distance / 0.5f, -1f, 1f).ToString(CultureInfo.InvariantCulture);
+    internal static string Axis(float distance) => Math.Clamp(distance / 0.5f, -1f, 1f).ToString(CultureInfo.InvariantCulture);
 
     [Fact]
     public void J07_CarryPlacesOnAllowedGroundOnly()

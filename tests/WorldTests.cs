@@ -193,12 +193,12 @@ public class WorldTests
         CharacterScript tutor = Game.Find<CharacterScript>("TutorialCharacter"), giver = Game.Find<CharacterScript>("SeedCharacter");
         SeedCharacterPersonality seeds = giver.GetComponent<SeedCharacterPersonality>();
         tutor.neededLevelToAppear = 1;
-        Game.Play("wait 100");
+        Game.Play("wait 30");
         Assert.Equal(tutor.homePosition, tutor.transform.position);
         Assert.NotEqual(giver.homePosition, giver.transform.position);
 
-        // out of seeds: home, and back at the next visit hour with new seeds
-        seeds.countOfSeedsGiveableToday = 0;
+        // talked to till out of seeds: home, and back at the next visit hour with new seeds
+        TalkTillOutOfSeeds(giver);
         Assert.True(WaitFor(() => seeds.isHome, 200));
         Assert.True(WaitFor(() => !seeds.isHome, 720));
         Assert.Equal(3, seeds.countOfSeedsGiveableToday);
@@ -206,14 +206,41 @@ public class WorldTests
 
         // out of seeds again: a new level brings it back; the tutor walks from its level on
         Clock.hours = 9;
-        seeds.countOfSeedsGiveableToday = 0;
+        TalkTillOutOfSeeds(giver);
         Assert.True(WaitFor(() => seeds.isHome, 200));
         Levels.PlantGrown("carrotPlant");
         Assert.True(WaitFor(() => !seeds.isHome && tutor.transform.position != tutor.homePosition, 120));
 
-        // tired from sleepHour: both go home
+        // after a talk the tutor walks on at its next walk minute; tired from sleepHour, both go home
+        Talk(tutor);
+        Vector3 talkedAt = tutor.transform.position;
+        Assert.True(WaitFor(() => tutor.transform.position != talkedAt, 70));
         Clock.hours = 20;
         Assert.True(WaitFor(() => tutor.transform.position == tutor.homePosition && giver.transform.position == giver.homePosition, 200));
+    }
+
+    // As a player talks to a character that walks: steer the cursor to where it steps next (a frame is 0.1 s); on it
+    // for two frames, let go of the stick, so that the cursor follows it; AButton opens its bubble, AButton closes it.
+    static void Talk(CharacterScript character)
+    {
+        Transform cursor = GameObject.Find("Cursor").transform;
+        for (int on = 0, i = 0; i < 300 && !Game.Play("screen").Contains("follows " + character.name + " "); i++)
+        {
+            Vector3 d = on < 2 ? character.transform.position + character.agent.velocity * 0.1f - cursor.position : Vector3.zero;
+            Game.Play("axis Horizontal " + HandToolTests.Axis(d.x) + "\naxis Vertical " + HandToolTests.Axis(d.z) + "\nwait 1");
+            on = Vector3.Distance(cursor.position, character.transform.position) < 0.01f ? on + 1 : 0;
+        }
+        Assert.Contains("MainCanvas/SpeechBubble", Game.Play("axis Horizontal 0\naxis Vertical 0\npress AButton\nscreen"));
+        Game.Play("press AButton\nwait 2");
+    }
+
+    static void TalkTillOutOfSeeds(CharacterScript giver)
+    {
+        for (int i = 0; i < 3; i++)
+        {
+            Talk(giver);
+        }
+        Assert.Equal(0, giver.GetComponent<SeedCharacterPersonality>().countOfSeedsGiveableToday);
     }
 
     [Fact]

@@ -149,6 +149,7 @@ public class CharacterScript : MonoBehaviour
 
     public void SetDestination(Vector3 destPos)
     {
+        agent.isStopped = false;
         agent.SetDestination(destPos);
     }
 
