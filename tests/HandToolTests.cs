@@ -25,10 +25,10 @@ public class HandToolTests
         Game.Play("axis Horizontal 0\naxis Vertical 0\nwait 8");
     }
 
-    static void MoveTo(float x, float z) => MoveTo(() => new Vector3(x, 0, z), 0.1f);
+    internal static void MoveTo(float x, float z) => MoveTo(() => new Vector3(x, 0, z), 0.1f);
 
     // Onto a thing, till its box overlaps the cursor (onto the middle of one that walks): the cursor then follows it.
-    static void MoveTo(string name, float reach = 0.6f) => MoveTo(() => GameObject.Find(name).transform.position, reach);
+    internal static void MoveTo(string name, float reach = 0.6f) => MoveTo(() => GameObject.Find(name).transform.position, reach);
 
     static string Axis(float distance) => Math.Clamp(distance / 0.5f, -1f, 1f).ToString(CultureInfo.InvariantCulture);
 

@@ -96,9 +96,11 @@ public class TimeViewMenuTests
             "axis Vertical -1\nwait 3\naxis Vertical 0\nwait 1\nscreen");
         Assert.StartsWith("cursor at 42.0 38.0 tool builder", CursorLine(screen));
 
+        // after a thing is placed, a followed tired character going home is let go at the border
         Game.Start();
         Transform tutor = GameObject.Find("TutorialCharacter").transform;
-        Game.Play("wait 540");
+        PlaceBench();
+        Game.Play("wait 480");
         while (tutor.GetComponent<NavMeshAgent>().hasPath || tutor.position.x < 21)
         {
             Game.Play("wait 1");
@@ -111,6 +113,26 @@ public class TimeViewMenuTests
         Assert.Contains("TutorialCharacter (Character) - at 12.0 40.0", screen);
         Assert.StartsWith("cursor at 20.0", CursorLine(screen));
         Assert.Contains(" follows - ", CursorLine(screen));
+
+        // and so is a followed wild rabbit walking to the wild area (at the left border from about frame 585)
+        Game.Start();
+        PlaceBench();
+        Game.Play("wait 505");
+        HandToolTests.MoveTo("rabbit(Clone)", 0.3f);
+        Assert.Contains(" follows rabbit(Clone)", Game.Play("screen"));
+        screen = Game.Play("wait 30\nscreen");
+        Assert.Contains("rabbit(Clone) (Animal) rabbit at 16.9 26.7 wild", screen);
+        Assert.StartsWith("cursor at 20.0", CursorLine(screen));
+        Assert.Contains(" follows - ", CursorLine(screen));
+    }
+
+    // The hand takes the bench and puts it down on grass.
+    static void PlaceBench()
+    {
+        HandToolTests.MoveTo("Bench");
+        Game.Play("press AButton");
+        HandToolTests.MoveTo(36, 43);
+        Assert.Contains("Bench (Object) bench at 36.0 43.0", Game.Play("press AButton\nwait 5\nscreen"));
     }
 
     [Fact]

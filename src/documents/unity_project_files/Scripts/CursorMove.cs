@@ -157,7 +157,7 @@ public class CursorMove : MonoBehaviour
                     bool cursorFollowDecision = false;
                     Debug.Log("cursor dont follow");
                     //a workaround for animals and characters, he is not considered at the works of GardenSize
-                    if (gameObject.GetComponent<HandCursor>().enabled && gameObject.GetComponent<HandCursor>().takenObject == null &&
+                    if (gameObject.GetComponent<HandCursor>().enabled && !gameObject.GetComponent<HandCursor>().objectTaken &&
                         gameObject.GetComponent<HandCursor>().cursorFollowObject != null)
                     {
                         if ((gameObject.GetComponent<HandCursor>().cursorFollowObject.tag == "Character" &&
@@ -181,7 +181,7 @@ public class CursorMove : MonoBehaviour
                         cursorFollowDecision = true;
                     }
 
-                    if (gameObject.GetComponent<SellCursor>().enabled && gameObject.GetComponent<HandCursor>().takenObject == null &&
+                    if (gameObject.GetComponent<SellCursor>().enabled && !gameObject.GetComponent<HandCursor>().objectTaken &&
                         gameObject.GetComponent<SellCursor>().cursorFollowObject != null &&
                         gameObject.GetComponent<SellCursor>().cursorFollowObject.tag == "Animal" &&
                         gameObject.GetComponent<SellCursor>().cursorFollowObject.GetComponent<WildAnimalScript>().isActiveAndEnabled &&
