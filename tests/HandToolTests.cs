@@ -247,7 +247,8 @@ public class HandToolTests
         MoveTo("pressEntery");
     }
 
-    static void LeadTo(string animal, string target)
+    // AButton on the animal, then AButton on its target: the animal is led there.
+    internal static void LeadTo(string animal, string target)
     {
         MoveTo(animal, 0.1f);
         Game.Play("press AButton");

@@ -131,10 +131,7 @@ public class WorldTests
         Game.Play(ToolShopJournalTests.Special("Horizontal", -1) + "click Products\nclick product(Clone) " + row + "\nwait 1");
         HandToolTests.MoveTo("Rabbit", 0.1f);
         Game.Play("axis Horizontal -1\nwait 4\naxis Horizontal 0\nwait 1\npress AButton\nwait 1");
-        HandToolTests.MoveTo("Rabbit", 0.1f);
-        Game.Play("press AButton");
-        HandToolTests.MoveTo(bought);
-        Game.Play("press AButton");
+        HandToolTests.LeadTo("Rabbit", bought);
     }
 
     [Fact]
