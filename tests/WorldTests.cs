@@ -117,7 +117,12 @@ public class WorldTests
         Assert.True(WaitFor(() => !Exists("rabbitEgg"), 200));
         Assert.True(WaitFor(() => UnityEngine.Object.FindObjectsOfType<AnimalScript>().Count(a => a.enabled && a.name.StartsWith("rabbit", StringComparison.OrdinalIgnoreCase)) == 3, 5));
 
-        // from sleepHour (0) they go into the house, at standUpHour (6) they come out
+        // tired from an evening sleepHour (20), the first stays in the house; from sleepHour (0) the second joins it; at standUpHour (6) both come out
+        first.sleepHour = 20;
+        Clock.hours = 20;
+        Assert.True(WaitFor(() => !first.gameObject.activeSelf, 200));
+        Game.Play("wait 5");
+        Assert.False(first.gameObject.activeSelf);
         Clock.hours = 23;
         Assert.True(WaitFor(() => !first.gameObject.activeSelf && !second.gameObject.activeSelf, 300));
         Clock.hours = 5;

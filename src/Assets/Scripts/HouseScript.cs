@@ -101,7 +101,7 @@ public class HouseScript : MonoBehaviour
           }
 
           for(int i = 0; i < sleepAnimalsInTheHouse.Count;i++){
-            if(sleepAnimalsInTheHouse[i].timeAnimalGoOutside <= timeHour){
+            if(sleepAnimalsInTheHouse[i].timeAnimalGoOutside == timeHour){
               sleepAnimalsInTheHouse[i].animalInHouse.SetActive(true);
               
               float DestinationX;
