@@ -179,6 +179,16 @@ public class WorldTests
         Assert.Equal(0.497f, bird.model.transform.position.y, 3);
         Assert.True(Vector3.Distance(bird.transform.position, bird.flightDestination) <= bird.minDistanceAnimalLand);
         Assert.Equal(bird.normalSpeed, bird.agent.speed);
+
+        // a wild flying animal, too, lands near its flight destination and walks the rest of the way there
+        WildAnimalScript wild = Game.Find<WildAnimalScript>("rabbit(Clone)");
+        (wild.isFlyAnimal, wild.minDistanceAnimalFly, wild.minDistanceAnimalLand, wild.cruisingAltitude) = (true, 6, 1, 3);
+        wild.nextNaturalWalkMinute = -1; // no walk of its own on the way
+        wild.naturalWalkInWildArea();
+        Assert.True(wild.fly);
+        Assert.True(WaitFor(() => !wild.fly, 200));
+        Assert.True(WaitFor(() => !wild.agent.hasPath, 5));
+        Assert.Equal(wild.flightDestination, wild.transform.position);
     }
 
     // A sour animal going for things of its tag harvests a grown flower, but leaves the blossom lying when no need counts it.

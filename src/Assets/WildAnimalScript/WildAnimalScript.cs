@@ -417,6 +417,7 @@ public class WildAnimalScript : MonoBehaviour
                     flightDestinationSetToAgent = false;
                     reachedCruisingAltitude = false;
                     gameObject.GetComponent<NavMeshAgent>().speed = normalSpeed;
+                    agent.isStopped = false;
                     agent.SetDestination(flightDestination);
                 }
             }
