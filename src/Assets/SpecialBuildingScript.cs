@@ -68,7 +68,7 @@ public class SpecialBuildingScript : MonoBehaviour
                 }
 
                 animalsInTheHouse.RemoveAt(i);
-                i++;
+                i--;
             }
         }
     }

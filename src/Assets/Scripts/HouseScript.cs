@@ -96,7 +96,7 @@ public class HouseScript : MonoBehaviour
              
               loveAnimalsInTheHouse.RemoveAt(i);
 
-              i++;
+              i--;
             }
           }
 
@@ -115,7 +115,7 @@ public class HouseScript : MonoBehaviour
 
              
               sleepAnimalsInTheHouse.RemoveAt(i);
-              i++;
+              i--;
             }
           }
     }
