@@ -95,12 +95,12 @@ public class TreeScript : MonoBehaviour
             if(this.lives < 1)
             {
                 Destroy(this.gameObject);
-                Destroy(this.waterBar);
+                Destroy(this.waterBar.gameObject);
             }
             if (this.watherLevel <= 0)
             {
                 Destroy(this.gameObject);
-                Destroy(this.waterBar);
+                Destroy(this.waterBar.gameObject);
             }
             if (this.watherLevel == 1)
             {

@@ -87,12 +87,12 @@ public class DeploymentPlantScript : MonoBehaviour
             if(lives < 1)
             {
                 Destroy(gameObject);
-                Destroy(waterBar);
+                Destroy(waterBar.gameObject);
             }
             if(watherLevel <= 0)
             {
                 Destroy(gameObject);
-                Destroy(waterBar);
+                Destroy(waterBar.gameObject);
             }
 
             //water level is low, then show the water bar
@@ -166,7 +166,7 @@ public class DeploymentPlantScript : MonoBehaviour
             Debug.Log("spawned");
 
             Destroy(gameObject);
-            Destroy(waterBar);
+            Destroy(waterBar.gameObject);
         }
     }
 
