@@ -104,6 +104,7 @@ public class TreeScript : MonoBehaviour
             }
             if (this.watherLevel == 1)
             {
+                this.waterBar.sprite = waterBarLevel1;
                 this.waterBar.enabled = true;
 
 

@@ -98,6 +98,7 @@ public class DeploymentPlantScript : MonoBehaviour
             //water level is low, then show the water bar
             else if (watherLevel == 1)
             {
+                waterBar.sprite = waterBarLevel1;
                 waterBar.enabled = true;
             }
 
