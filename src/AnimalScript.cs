@@ -816,7 +816,7 @@ public class AnimalScript : MonoBehaviour
             }
             Debug.Log("neededRotationVector" + transFormNPC.ToString() + distNPC.ToString() + neededRotationVector.ToString() + degreAng.ToString());
        
-            transform.eulerAngles = new Vector3(this.gameObject.transform.rotation.x, degreAng, this.gameObject.transform.rotation.z);
+            transform.eulerAngles = new Vector3(this.gameObject.transform.rotation.eulerAngles.x, degreAng, this.gameObject.transform.rotation.eulerAngles.z);
         }
     }
 

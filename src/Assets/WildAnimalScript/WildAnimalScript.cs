@@ -605,7 +605,7 @@ public class WildAnimalScript : MonoBehaviour
                 neededRotationVector -= 180;
             }
             Debug.Log("neededRotationVector" + pos1 + pos2 + direction + neededRotationVector);
-            transform.eulerAngles = new Vector3(gameObject.transform.rotation.x, neededRotationVector, gameObject.transform.rotation.z);
+            transform.eulerAngles = new Vector3(gameObject.transform.rotation.eulerAngles.x, neededRotationVector, gameObject.transform.rotation.eulerAngles.z);
         }
     }
     private void getLiveOfCollidingObject()
