@@ -909,6 +909,7 @@ public class AnimalScript : MonoBehaviour
             this.eatForProducingBarOn = false;
             this.showEatForProducingBarCoroutine = false;
         }
+        this.showEatForProducingBarCoroutine = false;
         readyForLoveHeart.transform.Find("Image").GetComponent<UnityEngine.UI.Image>().sprite = heart;
     }
 
