@@ -96,7 +96,7 @@ public class AnimalScript : MonoBehaviour
     public float normalSpeed;
     private void Update()
     {
-        if (animalLeadByPlayer && !agent.hasPath) {
+        if (animalLeadByPlayer && !agent.hasPath && !fly) {
             animalLeadByPlayer = false;
         }
 
