@@ -717,7 +717,7 @@ public class WildAnimalScript : MonoBehaviour
         {
             Debug.Log("animal is visiting");
             //check if there are any ToEat objects in the Garden and visit them randomly if not random walk in the garden
-            if(UnityEngine.Random.Range(1, 3)== 1)
+            if(UnityEngine.Random.Range(1, 3)== 1 && objectsAnimalNeedToEatInGarden.Count > 0)
             {
                 if(objectsAnimalNeedToEatInGarden.Count > 0)
                 {
