@@ -96,7 +96,7 @@ public class AnimalScript : MonoBehaviour
     public float normalSpeed;
     private void Update()
     {
-        if (animalLeadByPlayer && !agent.hasPath) {
+        if (animalLeadByPlayer && !agent.hasPath && !fly) {
             animalLeadByPlayer = false;
         }
 
@@ -816,7 +816,7 @@ public class AnimalScript : MonoBehaviour
             }
             Debug.Log("neededRotationVector" + transFormNPC.ToString() + distNPC.ToString() + neededRotationVector.ToString() + degreAng.ToString());
        
-            transform.eulerAngles = new Vector3(this.gameObject.transform.rotation.x, degreAng, this.gameObject.transform.rotation.z);
+            transform.eulerAngles = new Vector3(this.gameObject.transform.rotation.eulerAngles.x, degreAng, this.gameObject.transform.rotation.eulerAngles.z);
         }
     }
 
@@ -909,6 +909,7 @@ public class AnimalScript : MonoBehaviour
             this.eatForProducingBarOn = false;
             this.showEatForProducingBarCoroutine = false;
         }
+        this.showEatForProducingBarCoroutine = false;
         readyForLoveHeart.transform.Find("Image").GetComponent<UnityEngine.UI.Image>().sprite = heart;
     }
 

@@ -117,7 +117,12 @@ public class WorldTests
         Assert.True(WaitFor(() => !Exists("rabbitEgg"), 200));
         Assert.True(WaitFor(() => UnityEngine.Object.FindObjectsOfType<AnimalScript>().Count(a => a.enabled && a.name.StartsWith("rabbit", StringComparison.OrdinalIgnoreCase)) == 3, 5));
 
-        // from sleepHour (0) they go into the house, at standUpHour (6) they come out
+        // tired from an evening sleepHour (20), the first stays in the house; from sleepHour (0) the second joins it; at standUpHour (6) both come out
+        first.sleepHour = 20;
+        Clock.hours = 20;
+        Assert.True(WaitFor(() => !first.gameObject.activeSelf, 200));
+        Game.Play("wait 5");
+        Assert.False(first.gameObject.activeSelf);
         Clock.hours = 23;
         Assert.True(WaitFor(() => !first.gameObject.activeSelf && !second.gameObject.activeSelf, 300));
         Clock.hours = 5;
@@ -174,6 +179,16 @@ public class WorldTests
         Assert.Equal(0.497f, bird.model.transform.position.y, 3);
         Assert.True(Vector3.Distance(bird.transform.position, bird.flightDestination) <= bird.minDistanceAnimalLand);
         Assert.Equal(bird.normalSpeed, bird.agent.speed);
+
+        // a wild flying animal, too, lands near its flight destination and walks the rest of the way there
+        WildAnimalScript wild = Game.Find<WildAnimalScript>("rabbit(Clone)");
+        (wild.isFlyAnimal, wild.minDistanceAnimalFly, wild.minDistanceAnimalLand, wild.cruisingAltitude) = (true, 6, 1, 3);
+        wild.nextNaturalWalkMinute = -1; // no walk of its own on the way
+        wild.naturalWalkInWildArea();
+        Assert.True(wild.fly);
+        Assert.True(WaitFor(() => !wild.fly, 200));
+        Assert.True(WaitFor(() => !wild.agent.hasPath, 5));
+        Assert.Equal(wild.flightDestination, wild.transform.position);
     }
 
     // A sour animal going for things of its tag harvests a grown flower, but leaves the blossom lying when no need counts it.

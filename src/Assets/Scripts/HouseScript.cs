@@ -96,12 +96,12 @@ public class HouseScript : MonoBehaviour
              
               loveAnimalsInTheHouse.RemoveAt(i);
 
-              i++;
+              i--;
             }
           }
 
           for(int i = 0; i < sleepAnimalsInTheHouse.Count;i++){
-            if(sleepAnimalsInTheHouse[i].timeAnimalGoOutside <= timeHour){
+            if(sleepAnimalsInTheHouse[i].timeAnimalGoOutside == timeHour){
               sleepAnimalsInTheHouse[i].animalInHouse.SetActive(true);
               
               float DestinationX;
@@ -115,7 +115,7 @@ public class HouseScript : MonoBehaviour
 
              
               sleepAnimalsInTheHouse.RemoveAt(i);
-              i++;
+              i--;
             }
           }
     }

@@ -95,15 +95,16 @@ public class TreeScript : MonoBehaviour
             if(this.lives < 1)
             {
                 Destroy(this.gameObject);
-                Destroy(this.waterBar);
+                Destroy(this.waterBar.gameObject);
             }
             if (this.watherLevel <= 0)
             {
                 Destroy(this.gameObject);
-                Destroy(this.waterBar);
+                Destroy(this.waterBar.gameObject);
             }
             if (this.watherLevel == 1)
             {
+                this.waterBar.sprite = waterBarLevel1;
                 this.waterBar.enabled = true;
 
 

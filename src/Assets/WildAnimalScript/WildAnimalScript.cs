@@ -417,6 +417,7 @@ public class WildAnimalScript : MonoBehaviour
                     flightDestinationSetToAgent = false;
                     reachedCruisingAltitude = false;
                     gameObject.GetComponent<NavMeshAgent>().speed = normalSpeed;
+                    agent.isStopped = false;
                     agent.SetDestination(flightDestination);
                 }
             }
@@ -604,7 +605,7 @@ public class WildAnimalScript : MonoBehaviour
                 neededRotationVector -= 180;
             }
             Debug.Log("neededRotationVector" + pos1 + pos2 + direction + neededRotationVector);
-            transform.eulerAngles = new Vector3(gameObject.transform.rotation.x, neededRotationVector, gameObject.transform.rotation.z);
+            transform.eulerAngles = new Vector3(gameObject.transform.rotation.eulerAngles.x, neededRotationVector, gameObject.transform.rotation.eulerAngles.z);
         }
     }
     private void getLiveOfCollidingObject()
@@ -716,7 +717,7 @@ public class WildAnimalScript : MonoBehaviour
         {
             Debug.Log("animal is visiting");
             //check if there are any ToEat objects in the Garden and visit them randomly if not random walk in the garden
-            if(UnityEngine.Random.Range(1, 3)== 1)
+            if(UnityEngine.Random.Range(1, 3)== 1 && objectsAnimalNeedToEatInGarden.Count > 0)
             {
                 if(objectsAnimalNeedToEatInGarden.Count > 0)
                 {

@@ -87,17 +87,18 @@ public class DeploymentPlantScript : MonoBehaviour
             if(lives < 1)
             {
                 Destroy(gameObject);
-                Destroy(waterBar);
+                Destroy(waterBar.gameObject);
             }
             if(watherLevel <= 0)
             {
                 Destroy(gameObject);
-                Destroy(waterBar);
+                Destroy(waterBar.gameObject);
             }
 
             //water level is low, then show the water bar
             else if (watherLevel == 1)
             {
+                waterBar.sprite = waterBarLevel1;
                 waterBar.enabled = true;
             }
 
@@ -166,7 +167,7 @@ public class DeploymentPlantScript : MonoBehaviour
             Debug.Log("spawned");
 
             Destroy(gameObject);
-            Destroy(waterBar);
+            Destroy(waterBar.gameObject);
         }
     }
 
