@@ -128,6 +128,7 @@ public class ToolShopJournalTests
 
         screen = Game.Play("press AButton\nwait 1\nscreen");
         Assert.DoesNotContain("sellImage", screen);
+        Assert.Null(GameObject.Find("sellImage(Clone)"));
         Assert.Contains("MainCanvas/SellerMenu/total: \"total: 0\"", screen);
 
         screen = Game.Play("press AButton\n" + Move(-1, -1, 12) + "press AButton\nwait 1\nscreen");
@@ -139,6 +140,7 @@ public class ToolShopJournalTests
         Assert.DoesNotContain("Bench", screen);
         Assert.DoesNotContain("Apple (Item)", screen);
         Assert.DoesNotContain("sellImage", screen);
+        Assert.Null(GameObject.Find("sellImage(Clone)"));
     }
 
     [Fact]
@@ -266,6 +268,7 @@ public class ToolShopJournalTests
         screen = Game.Play(Move(1, 0, 8) + "press AButton\nwait 1\npress BButton\nwait 1\nscreen");
         Assert.Contains("Bench (Object) bench at 44.0 40.0", screen);
         Assert.DoesNotContain("sellImage", screen);
+        Assert.Null(GameObject.Find("sellImage(Clone)"));
         Assert.Equal(0, Game.Find<SellCursor>("Cursor").sumOfSelling);
         Assert.Equal(100, Money());
     }

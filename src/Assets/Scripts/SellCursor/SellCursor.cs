@@ -43,7 +43,7 @@ public class SellCursor : MonoBehaviour {
                 if (objectsToSell.Contains(cursorFollowObject)) {
                     int cursorFollowIndex = objectsToSell.IndexOf(cursorFollowObject);
                     objectsToSell.RemoveAt(cursorFollowIndex);
-                    Destroy(sellImagePrefabs[cursorFollowIndex]);
+                    Destroy(sellImagePrefabs[cursorFollowIndex].gameObject);
                     sellImagePrefabs.RemoveAt(cursorFollowIndex);
                     sumOfSelling -= cursorFollowObject.GetComponent<rootPrefabProperties>().price;
                     cursorFollowObject.GetComponent<rootPrefabProperties>().prefabName = cursorFollowObject.GetComponent<rootPrefabProperties>().prefabName.Remove(0, 4);
@@ -248,7 +248,7 @@ public class SellCursor : MonoBehaviour {
         for (int i = 0; i < objectsToSell.Count; i++) {
             Instantiate(poofFX, objectsToSell[i].transform.position, Quaternion.identity);
             Destroy(objectsToSell[i]);
-            Destroy(sellImagePrefabs[i]);    
+            Destroy(sellImagePrefabs[i].gameObject);    
         }
         objectsToSell = new List<GameObject>();
         sellImagePrefabs = new List<Image>();
@@ -259,7 +259,7 @@ public class SellCursor : MonoBehaviour {
         sumOfSelling = 0;
         for (int i = 0; i < objectsToSell.Count; i++)
         {
-            Destroy(sellImagePrefabs[i]);
+            Destroy(sellImagePrefabs[i].gameObject);
             objectsToSell[i].GetComponent<rootPrefabProperties>().prefabName = objectsToSell[i].GetComponent<rootPrefabProperties>().prefabName.Remove(0, 4);
         }
         objectsToSell = new List<GameObject>();
