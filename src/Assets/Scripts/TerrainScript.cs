@@ -60,10 +60,10 @@ public class TerrainScript : MonoBehaviour
 
         Debug.Log(tPosX.ToString() + "+" + tPosZ.ToString());
 
-        var _xLength = tur.terrainData.heightmapWidth;
-        var _zLength = tur.terrainData.heightmapHeight;
+        var _xLength = tur.terrainData.alphamapWidth;
+        var _zLength = tur.terrainData.alphamapHeight;
 
-        float[,,] splatmapData = tur.terrainData.GetAlphamaps(0, 0, _xLength - 1, _zLength - 1);
+        float[,,] splatmapData = tur.terrainData.GetAlphamaps(0, 0, _xLength, _zLength);
 
         for (var i = -1 * paintSize; i <= paintSize; i++)
         {
@@ -91,11 +91,11 @@ public class TerrainScript : MonoBehaviour
 
         Debug.Log(tPosX.ToString() + "+" + tPosZ.ToString());
 
-        var _xLength = tur.terrainData.heightmapWidth;
-        var _zLength = tur.terrainData.heightmapHeight;
+        var _xLength = tur.terrainData.alphamapWidth;
+        var _zLength = tur.terrainData.alphamapHeight;
 
         tur.terrainData.GetAlphamaps(tPosZ,tPosX,1,1);
-        float[,,] splatmapData = tur.terrainData.GetAlphamaps(0, 0, _xLength - 1, _zLength - 1);
+        float[,,] splatmapData = tur.terrainData.GetAlphamaps(0, 0, _xLength, _zLength);
 
         Debug.Log("Terraintype:" + splatmapData[tPosZ, tPosX, 2] + ";" + splatmapData[tPosZ, tPosX, 1] + ";" + splatmapData[tPosZ, tPosX, 0]);
 
