@@ -31,6 +31,11 @@ public class MakerToolTests
 
         string log = Log(() => Hold("key:K", 1));
         Assert.Contains("ground", log.Split(Environment.NewLine));
+
+        // at the terrain's edge the brush paints the part that lies on the map
+        pen.transform.position = new Vector3(1, 0, 98);
+        Hold("key:J", 1);
+        Assert.Equal("ground", terrain.checkTerrain(0, 99));
     }
 
     [Fact]

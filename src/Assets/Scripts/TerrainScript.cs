@@ -65,9 +65,9 @@ public class TerrainScript : MonoBehaviour
 
         float[,,] splatmapData = tur.terrainData.GetAlphamaps(0, 0, _xLength, _zLength);
 
-        for (var i = -1 * paintSize; i <= paintSize; i++)
+        for (var i = Math.Max(-1 * paintSize, -tPosZ); i <= Math.Min(paintSize, _zLength - 1 - tPosZ); i++)
         {
-            for (var j = -1 * paintSize; j <= paintSize; j++)
+            for (var j = Math.Max(-1 * paintSize, -tPosX); j <= Math.Min(paintSize, _xLength - 1 - tPosX); j++)
             {
                 splatmapData[tPosZ + i, tPosX + j, 2] = t1;
                 splatmapData[tPosZ + i, tPosX + j, 1] = t2;
