@@ -82,11 +82,13 @@ public class ToolShopJournalTests
         Texture2D Splash() => (Texture2D)ground.grassSplashMapMaterial.GetTexture("_SplashMap");
         Game.Play(Tool("Vertical", -1));
         Assert.Equal(Color.white, Splash().GetPixel(40, 59));
+        Texture2D unpainted = Splash();
 
         Game.Play("press RButton\nhold AButton\nwait 3\nrelease AButton\nwait 1");
         Assert.Equal("ground", ground.checkTerrain(40, 40));
         Assert.Equal("ground", pack.cover1.GetComponent<MeshRenderer>().material.name);
         Assert.Equal(Color.black, Splash().GetPixel(40, 59));
+        Assert.True(unpainted == null); // the replaced splash map is released
 
         Game.Play("press YButton\nhold AButton\nwait 2\nrelease AButton\nwait 1");
         Assert.Equal("dryGround", ground.checkTerrain(40, 40));

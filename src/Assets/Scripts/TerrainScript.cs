@@ -23,6 +23,8 @@ public class TerrainScript : MonoBehaviour
 
     public string texturePropertyName;
 
+    private Texture2D splashMapTexture;
+
     private string curTexture = "Grass";
 
     private float[] textureValues = new float[3];
@@ -276,6 +278,9 @@ public class TerrainScript : MonoBehaviour
 
         // assign masktexture to shader
         grassSplashMapMaterial.SetTexture(texturePropertyName, maskTexture);
+        // release the mask it replaces
+        Destroy(splashMapTexture);
+        splashMapTexture = maskTexture;
 
         Debug.Log("Splash map texture assigned to shader property: " + texturePropertyName);
     }
