@@ -28,6 +28,7 @@ public class RaycastPixelcolor : MonoBehaviour
         tex.Apply();
 
         Color color = tex.GetPixel((int)mpos.x,(int)mpos.y);
+        Destroy(tex);
 
         Debug.Log("Color: " + color);
     }
