@@ -11,6 +11,6 @@ public class Planedetector : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Debug.Log(gameObject.GetComponent<Material>());
+        Debug.Log(gameObject.GetComponent<Renderer>());
     }
 }
