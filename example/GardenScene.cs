@@ -638,7 +638,9 @@ public static class GardenScene
     // A scene instance of a prefab, inactive until the scene is loaded.
     static GameObject Place(GameObject prefab, string name, float x, float z)
     {
+        prefab.SetActive(false);
         GameObject obj = UnityEngine.Object.Instantiate(prefab, new Vector3(x, 0, z), Quaternion.identity);
+        prefab.SetActive(true);
         obj.SetActive(false);
         obj.name = name;
         roots.Add(obj);
