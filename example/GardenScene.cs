@@ -117,7 +117,7 @@ public static class GardenScene
         rabbitLife.prefabEatForProducing = new[] { "carrot" };
         rabbitLife.spawningItems = new[] { wool };
         Add<ChangeSesshaftScript>(rabbit).materialsForObjects = Skins(rabbit);
-        rabbit.GetComponent<ChangeSesshaftScript>().anim = rabbit.GetComponentInChildren<Animator>();
+        rabbit.GetComponent<ChangeSesshaftScript>().anim = rabbitLife.model.GetComponent<Animator>();
 
         GameObject fox = Animal("fox", juiceFX, confettiFX, lifeCandy);
         SourAnimalScript sourFox = Add<SourAnimalScript>(fox);
