@@ -82,11 +82,13 @@ public class ToolShopJournalTests
         Texture2D Splash() => (Texture2D)ground.grassSplashMapMaterial.GetTexture("_SplashMap");
         Game.Play(Tool("Vertical", -1));
         Assert.Equal(Color.white, Splash().GetPixel(40, 59));
+        Texture2D unpainted = Splash();
 
         Game.Play("press RButton\nhold AButton\nwait 3\nrelease AButton\nwait 1");
         Assert.Equal("ground", ground.checkTerrain(40, 40));
         Assert.Equal("ground", pack.cover1.GetComponent<MeshRenderer>().material.name);
         Assert.Equal(Color.black, Splash().GetPixel(40, 59));
+        Assert.True(unpainted == null); // the replaced splash map is released
 
         Game.Play("press YButton\nhold AButton\nwait 2\nrelease AButton\nwait 1");
         Assert.Equal("dryGround", ground.checkTerrain(40, 40));
@@ -128,6 +130,7 @@ public class ToolShopJournalTests
 
         screen = Game.Play("press AButton\nwait 1\nscreen");
         Assert.DoesNotContain("sellImage", screen);
+        Assert.Null(GameObject.Find("sellImage(Clone)"));
         Assert.Contains("MainCanvas/SellerMenu/total: \"total: 0\"", screen);
 
         screen = Game.Play("press AButton\n" + Move(-1, -1, 12) + "press AButton\nwait 1\nscreen");
@@ -139,6 +142,7 @@ public class ToolShopJournalTests
         Assert.DoesNotContain("Bench", screen);
         Assert.DoesNotContain("Apple (Item)", screen);
         Assert.DoesNotContain("sellImage", screen);
+        Assert.Null(GameObject.Find("sellImage(Clone)"));
     }
 
     [Fact]
@@ -266,6 +270,7 @@ public class ToolShopJournalTests
         screen = Game.Play(Move(1, 0, 8) + "press AButton\nwait 1\npress BButton\nwait 1\nscreen");
         Assert.Contains("Bench (Object) bench at 44.0 40.0", screen);
         Assert.DoesNotContain("sellImage", screen);
+        Assert.Null(GameObject.Find("sellImage(Clone)"));
         Assert.Equal(0, Game.Find<SellCursor>("Cursor").sumOfSelling);
         Assert.Equal(100, Money());
     }

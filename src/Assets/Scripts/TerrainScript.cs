@@ -23,6 +23,8 @@ public class TerrainScript : MonoBehaviour
 
     public string texturePropertyName;
 
+    private Texture2D splashMapTexture;
+
     private string curTexture = "Grass";
 
     private float[] textureValues = new float[3];
@@ -60,14 +62,14 @@ public class TerrainScript : MonoBehaviour
 
         Debug.Log(tPosX.ToString() + "+" + tPosZ.ToString());
 
-        var _xLength = tur.terrainData.heightmapWidth;
-        var _zLength = tur.terrainData.heightmapHeight;
+        var _xLength = tur.terrainData.alphamapWidth;
+        var _zLength = tur.terrainData.alphamapHeight;
 
-        float[,,] splatmapData = tur.terrainData.GetAlphamaps(0, 0, _xLength - 1, _zLength - 1);
+        float[,,] splatmapData = tur.terrainData.GetAlphamaps(0, 0, _xLength, _zLength);
 
-        for (var i = -1 * paintSize; i <= paintSize; i++)
+        for (var i = Math.Max(-1 * paintSize, -tPosZ); i <= Math.Min(paintSize, _zLength - 1 - tPosZ); i++)
         {
-            for (var j = -1 * paintSize; j <= paintSize; j++)
+            for (var j = Math.Max(-1 * paintSize, -tPosX); j <= Math.Min(paintSize, _xLength - 1 - tPosX); j++)
             {
                 splatmapData[tPosZ + i, tPosX + j, 2] = t1;
                 splatmapData[tPosZ + i, tPosX + j, 1] = t2;
@@ -91,11 +93,11 @@ public class TerrainScript : MonoBehaviour
 
         Debug.Log(tPosX.ToString() + "+" + tPosZ.ToString());
 
-        var _xLength = tur.terrainData.heightmapWidth;
-        var _zLength = tur.terrainData.heightmapHeight;
+        var _xLength = tur.terrainData.alphamapWidth;
+        var _zLength = tur.terrainData.alphamapHeight;
 
         tur.terrainData.GetAlphamaps(tPosZ,tPosX,1,1);
-        float[,,] splatmapData = tur.terrainData.GetAlphamaps(0, 0, _xLength - 1, _zLength - 1);
+        float[,,] splatmapData = tur.terrainData.GetAlphamaps(0, 0, _xLength, _zLength);
 
         Debug.Log("Terraintype:" + splatmapData[tPosZ, tPosX, 2] + ";" + splatmapData[tPosZ, tPosX, 1] + ";" + splatmapData[tPosZ, tPosX, 0]);
 
@@ -276,6 +278,9 @@ public class TerrainScript : MonoBehaviour
 
         // assign masktexture to shader
         grassSplashMapMaterial.SetTexture(texturePropertyName, maskTexture);
+        // release the mask it replaces
+        Destroy(splashMapTexture);
+        splashMapTexture = maskTexture;
 
         Debug.Log("Splash map texture assigned to shader property: " + texturePropertyName);
     }
