@@ -52,9 +52,9 @@ public class TimeScript : MonoBehaviour
         {
             terrainScript.drawBorderLine(GardenSizeX1, GardenSizeX2, GardenSizeZ1, GardenSizeZ2);
 
-            var _xLength = terrain.terrainData.heightmapWidth;
-            var _zLength = terrain.terrainData.heightmapHeight;
-            float[,,] helpTerrainData = terrain.terrainData.GetAlphamaps(0, 0, _xLength - 1, _zLength - 1);
+            var _xLength = terrain.terrainData.alphamapWidth;
+            var _zLength = terrain.terrainData.alphamapHeight;
+            float[,,] helpTerrainData = terrain.terrainData.GetAlphamaps(0, 0, _xLength, _zLength);
 
             var splashPositionSetterUp = new Vector3(GardenSizeX1, 0, GardenSizeZ1) - this.terrain.transform.position;
             var terrainDataSetterUp = new Vector3(splashPositionSetterUp.x / this.terrain.terrainData.size.x, 0, (splashPositionSetterUp.z) / this.terrain.terrainData.size.z);
