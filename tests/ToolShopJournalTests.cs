@@ -112,6 +112,13 @@ public class ToolShopJournalTests
         Assert.Equal(90, press.transform.eulerAngles.y, 1);
         Assert.Null(press.transform.parent);
 
+        // taken again, it may not stand with its middle on grass and a corner on sand
+        press.GetComponent<ObjectScript>().ableToDryground = false;
+        Game.Play("press AButton\nwait 1");
+        HandToolTests.MoveTo(51.3f, 31.3f);
+        Assert.DoesNotContain("FruitPress (Building)", Game.Play("press AButton\nwait 2\nscreen"));
+        Assert.NotNull(press.transform.parent);
+
         screen = Game.Play("press AButton\nwait 1\npress BButton\nwait 1\nscreen");
         Assert.Contains("MainCanvas/Money: \"$150\"", screen);
         Assert.DoesNotContain("FruitPress", screen);

@@ -24,10 +24,12 @@ namespace UnityEngine
         public bool isTrigger;
 
         // The world box: a unit box (BoxCollider: center and size) times lossyScale; rotation ignored.
+        // A disabled collider, or one on an inactive object, has empty bounds, as in Unity.
         public Bounds bounds
         {
             get
             {
+                if (!isActiveAndEnabled) return new Bounds(Vector3.zero, Vector3.zero);
                 var scale = transform.lossyScale;
                 var center = Vector3.zero;
                 var size = Vector3.one;

@@ -786,9 +786,9 @@ public class HandCursor : MonoBehaviour
     {
         //check bounds
 
-        float width = takenObject.GetComponent<Collider>().bounds.size.x; // width >= x, depth >= z, height >= y
+        float width = transform.Find("checkIfPlaceableCollider").GetComponent<Collider>().bounds.size.x; // width >= x, depth >= z, height >= y
 
-        float height = takenObject.GetComponent<Collider>().bounds.size.z;
+        float height = transform.Find("checkIfPlaceableCollider").GetComponent<Collider>().bounds.size.z;
 
         string terrainAtCursorPosition = "notDetect";
         string terrainAtLeftUp = "notDetect";

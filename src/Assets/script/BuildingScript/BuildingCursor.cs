@@ -539,8 +539,8 @@ public class BuildingCursor : MonoBehaviour
 
     private bool checkAble2Ground(string request)
     {
-        float lenghtColliderBox = takenObject.GetComponent<Collider>().bounds.size.x;
-        float widthColliderBox = takenObject.GetComponent<Collider>().bounds.size.z;
+        float lenghtColliderBox = transform.Find("checkIfPlaceableCollider").GetComponent<Collider>().bounds.size.x;
+        float widthColliderBox = transform.Find("checkIfPlaceableCollider").GetComponent<Collider>().bounds.size.z;
 
         string groundMiddle = groundColor.checkTerrain(gameObject.transform.position.x, gameObject.transform.position.z);
         string groundLeftNear = groundColor.checkTerrain(gameObject.transform.position.x - lenghtColliderBox / 2, gameObject.transform.position.z - widthColliderBox / 2);
