@@ -95,6 +95,17 @@ public class TimeViewMenuTests
         screen = Game.Play("click Buildings\nclick product(Clone)\naxis Horizontal 1\nwait 3\naxis Horizontal 0\nwait 1\n" +
             "axis Vertical -1\nwait 3\naxis Vertical 0\nwait 1\nscreen");
         Assert.StartsWith("cursor at 42.0 38.0 tool builder", CursorLine(screen));
+        for (int i = 0; i < 11; i++)
+        {
+            Game.Play("axis Horizontal -1\nwait 1\naxis Horizontal 0\nwait 1");
+        }
+        Assert.StartsWith("cursor at 22.0 38.0", CursorLine(Game.Play("screen"))); // the fence's edge stays inside, at 21
+
+        // turned thrice, to 270 degrees, a 2 x 4 grid thing steps 4 across and 2 along, as at 90 degrees
+        Game.Find<BuildingCursor>("Cursor").takenObject.GetComponent<ObjectScript>().zGridSize = 4;
+        screen = Game.Play("press YButton\npress YButton\npress YButton\naxis Horizontal 1\nwait 1\naxis Horizontal 0\nwait 1\n" +
+            "axis Vertical 1\nwait 1\naxis Vertical 0\nwait 1\nscreen");
+        Assert.StartsWith("cursor at 27.0 42.0", CursorLine(screen));
 
         // after a thing is placed, a followed tired character going home is let go at the border
         Game.Start();

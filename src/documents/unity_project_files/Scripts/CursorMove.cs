@@ -49,7 +49,7 @@ public class CursorMove : MonoBehaviour
 
                 //ermitteln der y rotation
                 Quaternion myRotation = gameObject.GetComponent<BuildingCursor>().takenObject.transform.rotation;
-                if (Mathf.RoundToInt(myRotation.eulerAngles.y / 90) == 1)
+                if (Mathf.RoundToInt(myRotation.eulerAngles.y / 90) % 2 == 1)
                 {
                     Debug.Log("gerade");
                     //swap tempoarily x and z
@@ -68,28 +68,28 @@ public class CursorMove : MonoBehaviour
                 //move direction value, to the cameraposition, normal cursor movement
                 //actual logic
 
-                if (movementVector.x < -0.5 && !AxisInUse && gameObject.transform.position.x - x / 2 >= timeScript.GardenSizeX1)
+                if (movementVector.x < -0.5 && !AxisInUse && gameObject.transform.position.x - x - x / 2 >= timeScript.GardenSizeX1)
                 {
                     Vector3 moveVector = new Vector3(x, 0, 0);
                     transform.position -= moveVector;
                     AxisInUse = true;
                 }
 
-                if (movementVector.x > 0.5 && !AxisInUse && gameObject.transform.position.x + x / 2 <= timeScript.GardenSizeX2)
+                if (movementVector.x > 0.5 && !AxisInUse && gameObject.transform.position.x + x + x / 2 <= timeScript.GardenSizeX2)
                 {
                     Vector3 moveVector = new Vector3(x, 0, 0);
                     transform.position += moveVector;
                     AxisInUse = true;
                 }
 
-                if (movementVector.z < -0.5 && !AxisInUse && gameObject.transform.position.z - z / 2 >= timeScript.GardenSizeZ1)
+                if (movementVector.z < -0.5 && !AxisInUse && gameObject.transform.position.z - z - z / 2 >= timeScript.GardenSizeZ1)
                 {
                     Vector3 moveVector = new Vector3(0, 0, z);
                     transform.position -= moveVector;
                     AxisInUse = true;
                 }
 
-                if (movementVector.z > 0.5 && !AxisInUse && gameObject.transform.position.z + z / 2 <= timeScript.GardenSizeZ2)
+                if (movementVector.z > 0.5 && !AxisInUse && gameObject.transform.position.z + z + z / 2 <= timeScript.GardenSizeZ2)
                 {
                     Vector3 moveVector = new Vector3(0, 0, z);
                     transform.position += moveVector;
