@@ -70,6 +70,7 @@ namespace UnityEngine
         public Material material { get => shared.Length > 0 ? shared[0] : null; set => shared = new[] { value }; }
         public Material sharedMaterial { get => material; set => material = value; }
         public Material[] materials { get => (Material[])shared.Clone(); set => shared = (Material[])value.Clone(); }
+        public Material[] sharedMaterials { get => materials; set => materials = value; }
     }
 
     public class MeshRenderer : Renderer { }

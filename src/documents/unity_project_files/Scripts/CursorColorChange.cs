@@ -23,7 +23,7 @@ public class CursorColorChange : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Material[] mats = cursorModel.GetComponent<Renderer>().materials;
+        Material[] mats = cursorModel.GetComponent<Renderer>().sharedMaterials;
 
         if(gameObject.GetComponent<Cursor>().selectTool == Tools.hand)
         {
@@ -92,6 +92,6 @@ public class CursorColorChange : MonoBehaviour
             mats[0] = sellCursorMainMaterial;
         }
 
-        cursorModel.GetComponent<Renderer>().materials = mats;
+        cursorModel.GetComponent<Renderer>().sharedMaterials = mats;
     }
 }
