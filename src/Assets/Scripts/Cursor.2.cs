@@ -698,6 +698,12 @@ public class HandCursor : MonoBehaviour
                     takenObject.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationZ | RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ;
                 }
 
+                takenRootPrefabName = takenObject.GetComponent<rootPrefabProperties>().prefabName;
+                takenRootPrefabPrice = takenObject.GetComponent<rootPrefabProperties>().price;
+                takenRootPrefabNotSellable = takenObject.GetComponent<rootPrefabProperties>().notSellable;
+
+                Destroy(takenObject.GetComponent<rootPrefabProperties>());
+
                 gameObject.GetComponent<OpenPreferenceUICursor>().ableToOpenPiMenu = false;
             }
 
