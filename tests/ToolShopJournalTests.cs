@@ -104,7 +104,7 @@ public class ToolShopJournalTests
         Game.Start();
         GameObject press = GameObject.Find("FruitPress");
         string screen = Game.Play(Tool("Horizontal", -1) + Move(1, 0, 24) + "screen");
-        Assert.Contains("MainCanvas/BuilderMenu/object: \"object: FruitPress\"", screen);
+        Assert.Contains("MainCanvas/BuilderMenu/object: \"object: fruitPress\"", screen);
         Assert.Contains("MainCanvas/BuilderMenu/objectCost: \"obj cost: 50\"", screen);
 
         screen = Game.Play("press AButton\n" + Move(0, 1, 6, 0) + "press YButton\npress AButton\nwait 2\nscreen");
@@ -297,7 +297,7 @@ public class ToolShopJournalTests
         Assert.Equal(2, house.sleepAnimalsInTheHouse.Count);
 
         string screen = Game.Play(Move(-1, 1, 28) + "screen");
-        Assert.Contains("MainCanvas/BuilderMenu/object: \"object: RabbitHouse\"", screen);
+        Assert.Contains("MainCanvas/BuilderMenu/object: \"object: rabbit_house\"", screen);
         screen = Game.Play("press AButton\nwait 1\n" + Move(1, 0, 6, 1) + "screen");
         Assert.Contains("RabbitHouse (Building) rabbit_house at 26.0 54.0", screen);
         Assert.False(Game.Find<BuildingCursor>("Cursor").objectTaken);

@@ -325,7 +325,7 @@ public class BuildingCursor : MonoBehaviour
         if (GetComponent<BuildingCursor>().enabled && colliderOtherCursorScriptGameObject != null && colliderOtherCursorScriptGameObject.tag == "Building" && !objectTaken)
         {
             cursorFollowObject = colliderOtherCursorScriptGameObject.gameObject;
-            detectedRootPrefabName = colliderOtherCursorScriptGameObject.GetComponent<rootPrefabProperties>().name;
+            detectedRootPrefabName = colliderOtherCursorScriptGameObject.GetComponent<rootPrefabProperties>().prefabName;
             detectedRootPrefabPrice = colliderOtherCursorScriptGameObject.GetComponent<rootPrefabProperties>().price;
             detectedRootPrefabNotSellable = colliderOtherCursorScriptGameObject.GetComponent<rootPrefabProperties>().notSellable;
         }
@@ -337,7 +337,7 @@ public class BuildingCursor : MonoBehaviour
         if (GetComponent<BuildingCursor>().enabled && other.tag == "Building" && !objectTaken)
         {
             StartCoroutine(littleDelayBeforeFollowObject(other.gameObject));
-            detectedRootPrefabName = other.GetComponent<rootPrefabProperties>().name;
+            detectedRootPrefabName = other.GetComponent<rootPrefabProperties>().prefabName;
             detectedRootPrefabPrice = other.GetComponent<rootPrefabProperties>().price;
             detectedRootPrefabNotSellable = other.GetComponent<rootPrefabProperties>().notSellable;
         }  
@@ -396,9 +396,9 @@ public class BuildingCursor : MonoBehaviour
                 {
                     bool isMoveable = false;
 
-                    if(cursorFollowObject.GetComponent<HouseScript>() != null)
+                    if(other.GetComponent<HouseScript>() != null)
                     {
-                        if(cursorFollowObject.GetComponent<HouseScript>().loveAnimalsInTheHouse.Count <= 0 && cursorFollowObject.GetComponent<HouseScript>().sleepAnimalsInTheHouse.Count <= 0)
+                        if(other.GetComponent<HouseScript>().loveAnimalsInTheHouse.Count <= 0 && other.GetComponent<HouseScript>().sleepAnimalsInTheHouse.Count <= 0)
                         {
                             isMoveable = true;
                         }
