@@ -106,13 +106,20 @@ public class ToolShopJournalTests
         Game.Start();
         GameObject press = GameObject.Find("FruitPress");
         string screen = Game.Play(Tool("Horizontal", -1) + Move(1, 0, 24) + "screen");
-        Assert.Contains("MainCanvas/BuilderMenu/object: \"object: FruitPress\"", screen);
+        Assert.Contains("MainCanvas/BuilderMenu/object: \"object: fruitPress\"", screen);
         Assert.Contains("MainCanvas/BuilderMenu/objectCost: \"obj cost: 50\"", screen);
 
         screen = Game.Play("press AButton\n" + Move(0, 1, 6, 0) + "press YButton\npress AButton\nwait 2\nscreen");
         Assert.Contains("FruitPress (Building) fruitPress at 52.0 43.0", screen);
         Assert.Equal(90, press.transform.eulerAngles.y, 1);
         Assert.Null(press.transform.parent);
+
+        // taken again, it may not stand with its middle on grass and a corner on sand
+        press.GetComponent<ObjectScript>().ableToDryground = false;
+        Game.Play("press AButton\nwait 1");
+        HandToolTests.MoveTo(51.3f, 31.3f);
+        Assert.DoesNotContain("FruitPress (Building)", Game.Play("press AButton\nwait 2\nscreen"));
+        Assert.NotNull(press.transform.parent);
 
         screen = Game.Play("press AButton\nwait 1\npress BButton\nwait 1\nscreen");
         Assert.Contains("MainCanvas/Money: \"$150\"", screen);
@@ -295,7 +302,7 @@ public class ToolShopJournalTests
         Assert.Equal(2, house.sleepAnimalsInTheHouse.Count);
 
         string screen = Game.Play(Move(-1, 1, 28) + "screen");
-        Assert.Contains("MainCanvas/BuilderMenu/object: \"object: RabbitHouse\"", screen);
+        Assert.Contains("MainCanvas/BuilderMenu/object: \"object: rabbit_house\"", screen);
         screen = Game.Play("press AButton\nwait 1\n" + Move(1, 0, 6, 1) + "screen");
         Assert.Contains("RabbitHouse (Building) rabbit_house at 26.0 54.0", screen);
         Assert.False(Game.Find<BuildingCursor>("Cursor").objectTaken);

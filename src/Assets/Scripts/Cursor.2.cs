@@ -698,6 +698,12 @@ public class HandCursor : MonoBehaviour
                     takenObject.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationZ | RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ;
                 }
 
+                takenRootPrefabName = takenObject.GetComponent<rootPrefabProperties>().prefabName;
+                takenRootPrefabPrice = takenObject.GetComponent<rootPrefabProperties>().price;
+                takenRootPrefabNotSellable = takenObject.GetComponent<rootPrefabProperties>().notSellable;
+
+                Destroy(takenObject.GetComponent<rootPrefabProperties>());
+
                 gameObject.GetComponent<OpenPreferenceUICursor>().ableToOpenPiMenu = false;
             }
 
@@ -786,9 +792,9 @@ public class HandCursor : MonoBehaviour
     {
         //check bounds
 
-        float width = takenObject.GetComponent<Collider>().bounds.size.x; // width >= x, depth >= z, height >= y
+        float width = transform.Find("checkIfPlaceableCollider").GetComponent<Collider>().bounds.size.x; // width >= x, depth >= z, height >= y
 
-        float height = takenObject.GetComponent<Collider>().bounds.size.z;
+        float height = transform.Find("checkIfPlaceableCollider").GetComponent<Collider>().bounds.size.z;
 
         string terrainAtCursorPosition = "notDetect";
         string terrainAtLeftUp = "notDetect";

@@ -325,7 +325,7 @@ public class BuildingCursor : MonoBehaviour
         if (GetComponent<BuildingCursor>().enabled && colliderOtherCursorScriptGameObject != null && colliderOtherCursorScriptGameObject.tag == "Building" && !objectTaken)
         {
             cursorFollowObject = colliderOtherCursorScriptGameObject.gameObject;
-            detectedRootPrefabName = colliderOtherCursorScriptGameObject.GetComponent<rootPrefabProperties>().name;
+            detectedRootPrefabName = colliderOtherCursorScriptGameObject.GetComponent<rootPrefabProperties>().prefabName;
             detectedRootPrefabPrice = colliderOtherCursorScriptGameObject.GetComponent<rootPrefabProperties>().price;
             detectedRootPrefabNotSellable = colliderOtherCursorScriptGameObject.GetComponent<rootPrefabProperties>().notSellable;
         }
@@ -337,7 +337,7 @@ public class BuildingCursor : MonoBehaviour
         if (GetComponent<BuildingCursor>().enabled && other.tag == "Building" && !objectTaken)
         {
             StartCoroutine(littleDelayBeforeFollowObject(other.gameObject));
-            detectedRootPrefabName = other.GetComponent<rootPrefabProperties>().name;
+            detectedRootPrefabName = other.GetComponent<rootPrefabProperties>().prefabName;
             detectedRootPrefabPrice = other.GetComponent<rootPrefabProperties>().price;
             detectedRootPrefabNotSellable = other.GetComponent<rootPrefabProperties>().notSellable;
         }  
@@ -396,9 +396,9 @@ public class BuildingCursor : MonoBehaviour
                 {
                     bool isMoveable = false;
 
-                    if(cursorFollowObject.GetComponent<HouseScript>() != null)
+                    if(other.GetComponent<HouseScript>() != null)
                     {
-                        if(cursorFollowObject.GetComponent<HouseScript>().loveAnimalsInTheHouse.Count <= 0 && cursorFollowObject.GetComponent<HouseScript>().sleepAnimalsInTheHouse.Count <= 0)
+                        if(other.GetComponent<HouseScript>().loveAnimalsInTheHouse.Count <= 0 && other.GetComponent<HouseScript>().sleepAnimalsInTheHouse.Count <= 0)
                         {
                             isMoveable = true;
                         }
@@ -539,8 +539,8 @@ public class BuildingCursor : MonoBehaviour
 
     private bool checkAble2Ground(string request)
     {
-        float lenghtColliderBox = takenObject.GetComponent<Collider>().bounds.size.x;
-        float widthColliderBox = takenObject.GetComponent<Collider>().bounds.size.z;
+        float lenghtColliderBox = transform.Find("checkIfPlaceableCollider").GetComponent<Collider>().bounds.size.x;
+        float widthColliderBox = transform.Find("checkIfPlaceableCollider").GetComponent<Collider>().bounds.size.z;
 
         string groundMiddle = groundColor.checkTerrain(gameObject.transform.position.x, gameObject.transform.position.z);
         string groundLeftNear = groundColor.checkTerrain(gameObject.transform.position.x - lenghtColliderBox / 2, gameObject.transform.position.z - widthColliderBox / 2);
