@@ -27,6 +27,13 @@ public class LevelTests
         Assert.Contains("MainCanvas/AchievementMessage/Text: \"daisy growed\"", screen);
         Assert.Equal(Color.white, GameObject.Find("AchievementMessage").GetComponent<Image>().color);
         Assert.Equal(15, levels.xp);
+
+        // a name with no achievement entry reaches each notice without an exception
+        levels.PlantGrown("rose");
+        levels.AnimalVisit("mole");
+        levels.AnimalSesshaft("mole");
+        levels.AnimalLove("mole");
+        levels.AnimalVariant("mole");
     }
 
     [Fact]
@@ -53,5 +60,11 @@ public class LevelTests
         Assert.Equal(2, levels.level);
         Assert.Contains("MainCanvas/Fraction: \"5/30\"", screen);
         Assert.Equal(15, time.GardenSizeX1);
+
+        // the last level of the thresholds is the top one: the level stays there and the bar full
+        levels.xp = 1000000;
+        screen = Game.Play("wait 10\nscreen");
+        Assert.Equal(9, levels.level);
+        Assert.Contains("MainCanvas/Fraction: \"999550/999550\"", screen);
     }
 }

@@ -117,7 +117,7 @@ public class LevelManager : MonoBehaviour
 
 
         //is ready to expand?
-        if(xp >= neededXpForNextLevel[level])
+        if(level < neededXpForNextLevel.Length - 1 && xp >= neededXpForNextLevel[level])
         {
             level = level + 1;
             
@@ -168,7 +168,7 @@ public class LevelManager : MonoBehaviour
     public void PlantGrown(string rootPrefab)
     {
         int hit = 0;
-        for (int i = 0; i <= plantAchievements.Length; i++)
+        for (int i = 0; i < plantAchievements.Length; i++)
         {
             if (plantAchievements[i].prefab == rootPrefab)
             {
@@ -202,7 +202,7 @@ public class LevelManager : MonoBehaviour
     public void AnimalVisit(string rootPrefab)
     {
          int hit = 0;
-        for (int i = 0; i <= animalAchievements.Length; i++)
+        for (int i = 0; i < animalAchievements.Length; i++)
         {
             if (animalAchievements[i].prefab == rootPrefab)
             {
@@ -230,7 +230,7 @@ public class LevelManager : MonoBehaviour
     {
 
          int hit = 0;
-        for (int i = 0; i <= animalAchievements.Length; i++)
+        for (int i = 0; i < animalAchievements.Length; i++)
         {
             if (animalAchievements[i].prefab == rootPrefab)
             {
@@ -257,7 +257,7 @@ public class LevelManager : MonoBehaviour
     {
 
          int hit = 0;
-        for (int i = 0; i <= animalAchievements.Length; i++)
+        for (int i = 0; i < animalAchievements.Length; i++)
         {
             if (animalAchievements[i].prefab == rootPrefab)
             {
@@ -284,7 +284,7 @@ public class LevelManager : MonoBehaviour
     public void AnimalVariant(string rootPrefab)
     {
          int hit = 0;
-        for (int i = 0; i <= animalAchievements.Length; i++)
+        for (int i = 0; i < animalAchievements.Length; i++)
         {
             if (animalAchievements[i].prefab == rootPrefab)
             {
@@ -375,7 +375,7 @@ public class LevelManager : MonoBehaviour
      private void updateXPBar()
      {
          //is ready to expand?
-        if(xp >= neededXpForNextLevel[level])
+        if(level < neededXpForNextLevel.Length - 1 && xp >= neededXpForNextLevel[level])
         {
             level = level + 1;
             
