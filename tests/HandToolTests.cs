@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -156,6 +157,13 @@ public class HandToolTests
         screen = Game.Play("press AButton\nwait 2\nscreen");
         Assert.DoesNotContain("SpeechBubble", screen);
         Assert.Matches("(carrot|daisy)Seed\\(Clone\\) \\(Seed\\)", screen);
+
+        // level 2 reached before level 1's seed was given: no seed is for level 2 alone, one up to it drops
+        Game.Find<LevelManager>("MainCamera").level = 2;
+        Game.Find<SeedCharacterPersonality>("SeedCharacter").seedOfLevelGiven = false;
+        MoveTo("SeedCharacter", 0.1f);
+        screen = Game.Play("press AButton\npress AButton\nwait 2\nscreen");
+        Assert.Equal(2, Regex.Matches(screen, "(carrot|daisy|apple)Seed\\(Clone\\) \\(Seed\\)").Count);
     }
 
     [Fact]

@@ -59,7 +59,7 @@ public class SeedCharacterPersonality : MonoBehaviour {
     public void DropSeed() {
         if(countOfSeedsGiveableToday >= 1) {
             countOfSeedsGiveableToday -= 1;
-            if(Random.RandomRange(1, 3) == 1 || !seedOfLevelGiven) {
+            if((Random.RandomRange(1, 3) == 1 || !seedOfLevelGiven) && System.Array.Exists(dropableSeeds, ds => ds.neededLevel == levelManager.level)) {
                 seedOfLevelGiven = true;
                 List<GameObject> templist = new List<GameObject>();
                 foreach (DropableSeed ds in dropableSeeds) {
