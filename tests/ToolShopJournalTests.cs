@@ -240,7 +240,10 @@ public class ToolShopJournalTests
         Assert.Contains("headline: \"Buildings\"", Game.Play("wait 1\nscreen"));
         Assert.Equal(100, Money());
 
+        // the first product is one of level 1: the first listed one is selected for the controller
+        Game.Find<ShopScript>("Shop").products[0].neededLevel = 1;
         Assert.DoesNotContain("apple juice", Game.Play("click back\nclick Products\nscreen"));
+        Assert.Equal(Row("sour bonbon").gameObject, UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject);
         Game.Find<LevelManager>("MainCamera").ItemDroped("appleJuice");
         Assert.Contains("Text: \"apple juice    30\"", Game.Play("click back\nclick Products\nscreen"));
     }

@@ -125,9 +125,9 @@ public class ShopScript : MonoBehaviour {
                         productButtonPrefab.GetComponentInChildren<Text>().text = buyThisPre + "    " + "soledOut";
                         p.soledOut = true;
                     }
+                    index += 1;
                 }
             } 
-            index += 1;
         }
     }
 
