@@ -282,7 +282,7 @@ public static class GardenScene
 
         // journal
         GameObject journalUI = Obj("Journal", canvas);
-        jornalScript journal = Add<jornalScript>(journalUI);
+        journalScript journal = Add<journalScript>(journalUI);
         journal.journalPage1 = Obj("page1", journalUI);
         journal.journalPagePlants = Obj("pagePlants", journalUI);
         journal.spwanPanelOfPlantsShowBox = Obj("list", journal.journalPagePlants);

@@ -25,7 +25,7 @@ public class PreferenceUIScript : MonoBehaviour
     public int finishedTime;
     public int ageDayInHour;
 
-    public jornalScript journalScript;
+    public journalScript journalScript;
     public GameObject journalUI;
 
     public OpenPreferenceUICursor openerScript;

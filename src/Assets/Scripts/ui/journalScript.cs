@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
-public class jornalScript : MonoBehaviour
+public class journalScript : MonoBehaviour
 {
     public GameObject levelManagerHost;
     public GameObject plantOrAnimalButton;
