@@ -202,6 +202,14 @@ public class ToolShopJournalTests
         Assert.Contains("requirement(Clone): \"Have a foxhouse in garden\"", Game.Play("click romance\nscreen"));
         Assert.Contains("requirement(Clone): \"????\"", Game.Play("click variant\nscreen"));
 
+        // an animal without a more-info entry: its page opens and lists no requirements
+        LevelManager levels = Game.Find<LevelManager>("MainCamera");
+        levels.moreInfosToPrefabs = levels.moreInfosToPrefabs.Where(info => info.prefabName != "fox").ToArray();
+        screen = Game.Play("click back\nclick animals\nclick entry(Clone) 2\nscreen");
+        Assert.Contains("pageAnimalInfo/headline: \"fox\"", screen);
+        Assert.DoesNotContain("requirement(Clone)", screen);
+        Assert.DoesNotContain("requirement(Clone)", Game.Play("click romance\nscreen"));
+
         screen = Game.Play("press BButton\nscreen");
         Assert.DoesNotContain("Journal", screen);
         Assert.Contains("MainCanvas/Money: \"$100\"", screen);

@@ -339,6 +339,11 @@ public class journalScript : MonoBehaviour
 
     public void GetAnimalVisitRequirements()
     {
+        if (objectShowing == null)
+        {
+            ResetUILayer();
+            return;
+        }
         groundForVisit[] checkGround = objectShowing.GetComponent<WildAnimalScript>().groundVisit;
         inGardenForVisit[] checkGarden = objectShowing.GetComponent<WildAnimalScript>().inGardenVisit;
 
@@ -386,6 +391,11 @@ public class journalScript : MonoBehaviour
 
     public void GetAnimalSesshaftRequirements()
     {
+        if (objectShowing == null)
+        {
+            ResetUILayer();
+            return;
+        }
         groundForSesshaft[] checkGround = objectShowing.GetComponent<WildAnimalScript>().groundSesshaft;
         inGardenForSesshaft[] checkGarden = objectShowing.GetComponent<WildAnimalScript>().inGardenSesshaft;
         eatForSesshaft[] checkEat = objectShowing.GetComponent<WildAnimalScript>().eatSesshaft;
@@ -452,6 +462,11 @@ public class journalScript : MonoBehaviour
 
     public void GetAnimalLoveRequirements()
     {
+        if (objectShowing == null)
+        {
+            ResetUILayer();
+            return;
+        }
         groundForLove[] checkGround = objectShowing.GetComponent<AnimalScript>().groundLove;
         inGardenForLove[] checkGarden = objectShowing.GetComponent<AnimalScript>().inGardenLove;
         eatForLove[] checkEat = objectShowing.GetComponent<AnimalScript>().eatLove;
@@ -535,6 +550,10 @@ public class journalScript : MonoBehaviour
     public void GetAnimalVariantRequirements()
     {
         ResetUILayer();
+        if (objectShowing == null)
+        {
+            return;
+        }
         string animalPrefab = objectShowing.GetComponent<rootPrefabProperties>().prefabName;
         string animalVariantNeeded = objectShowing.GetComponent<AnimalScript>().eatVariant;
 
