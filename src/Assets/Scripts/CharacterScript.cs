@@ -194,7 +194,7 @@ public class CharacterScript : MonoBehaviour
         }
 
         Debug.Log("neededRotationVector" + positionPlayer + positionPlayerCamera + neededRotationVector + rotationYAxis);
-        this.transform.eulerAngles = new Vector3(this.gameObject.transform.rotation.x, rotationYAxis, this.gameObject.transform.rotation.z);
+        this.transform.eulerAngles = new Vector3(this.gameObject.transform.eulerAngles.x, rotationYAxis, this.gameObject.transform.eulerAngles.z);
     }
 
     IEnumerator closeSpeechBubble()
