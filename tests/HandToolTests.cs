@@ -199,7 +199,7 @@ public class HandToolTests
         screen = Game.Play("press YButton\nscreen");
         Assert.Contains("MainCanvas/InfoPanel/ObjectName: \"Rabbit\"\nMainCanvas/InfoPanel/ObjectCategory: \"rabbit\"", screen);
         Assert.Contains("requirement(Clone): \"Has eaten carrot(0/1)\"\nMainCanvas/InfoPanel/requirements/requirement(Clone)/Image: [notMet]", screen);
-        Assert.Contains("requirement(Clone): \"Have a rabbithouse in garden\"\nMainCanvas/InfoPanel/requirements/requirement(Clone)/Image: [met]", screen);
+        Assert.Contains("requirement(Clone): \"Have a rabbit house in garden\"\nMainCanvas/InfoPanel/requirements/requirement(Clone)/Image: [met]", screen);
         screen = Game.Play("click info\nscreen");
         Assert.DoesNotContain("InfoPanel", screen);
         Assert.Contains("MainCanvas/Journal/pageAnimalInfo/headline: \"rabbit\"", screen);

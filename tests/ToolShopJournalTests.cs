@@ -199,7 +199,7 @@ public class ToolShopJournalTests
             Assert.Contains(line, screen);
         }
         Assert.Contains("requirement(Clone): \"Has eaten rabbit(1)\"", Game.Play("click resident\nscreen"));
-        Assert.Contains("requirement(Clone): \"Have a foxhouse in garden\"", Game.Play("click romance\nscreen"));
+        Assert.Contains("requirement(Clone): \"Have a fox house in garden\"", Game.Play("click romance\nscreen"));
         Assert.Contains("requirement(Clone): \"????\"", Game.Play("click variant\nscreen"));
 
         // an animal without a more-info entry: its page opens and lists no requirements

@@ -379,7 +379,7 @@ public class PreferenceUIScript : MonoBehaviour
                 }
 
                 string myPrefabName = objectShowing.GetComponent<rootPrefabProperties>().prefabName;
-                string houseText = "Have a " + myPrefabName + "house in garden";
+                string houseText = "Have a " + myPrefabName + " house in garden";
 
                 GameObject instance1 = GameObject.Instantiate(requirementsShowBox, new Vector3(0, 0, 0), Quaternion.identity);
                     instance1.transform.parent = spawnPanelOfRequirementsShowBox.transform;

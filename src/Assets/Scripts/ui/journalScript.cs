@@ -531,7 +531,7 @@ public class journalScript : MonoBehaviour
 
         string animalName = objectShowing.GetComponent<rootPrefabProperties>().prefabName;
 
-        string needHouseText = "Have a " + animalName + "house in garden";
+        string needHouseText = "Have a " + animalName + " house in garden";
 
         GameObject needHouseInfo = Instantiate(
                     requirementsShowBox,
