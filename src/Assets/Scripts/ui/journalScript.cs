@@ -321,8 +321,8 @@ public class journalScript : MonoBehaviour
 
         foreach (Object animalInGarden in rootPrefabObjectsInGarden)
         {
-            if (GameObject.Find(animalInGarden.name).GetComponent<rootPrefabProperties>().prefabName == animal.prefab
-                && GameObject.Find(animalInGarden.name).GetComponent<AnimalScript>().isActiveAndEnabled)
+            if (((AnimalScript)animalInGarden).GetComponent<rootPrefabProperties>().prefabName == animal.prefab
+                && ((AnimalScript)animalInGarden).isActiveAndEnabled)
             {
                 animalCountInGarden++;
             }
