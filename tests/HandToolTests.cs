@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -156,6 +157,13 @@ public class HandToolTests
         screen = Game.Play("press AButton\nwait 2\nscreen");
         Assert.DoesNotContain("SpeechBubble", screen);
         Assert.Matches("(carrot|daisy)Seed\\(Clone\\) \\(Seed\\)", screen);
+
+        // level 2 reached before level 1's seed was given: no seed is for level 2 alone, one up to it drops
+        Game.Find<LevelManager>("MainCamera").level = 2;
+        Game.Find<SeedCharacterPersonality>("SeedCharacter").seedOfLevelGiven = false;
+        MoveTo("SeedCharacter", 0.1f);
+        screen = Game.Play("press AButton\npress AButton\nwait 2\nscreen");
+        Assert.Equal(2, Regex.Matches(screen, "(carrot|daisy|apple)Seed\\(Clone\\) \\(Seed\\)").Count);
     }
 
     [Fact]
@@ -191,7 +199,7 @@ public class HandToolTests
         screen = Game.Play("press YButton\nscreen");
         Assert.Contains("MainCanvas/InfoPanel/ObjectName: \"Rabbit\"\nMainCanvas/InfoPanel/ObjectCategory: \"rabbit\"", screen);
         Assert.Contains("requirement(Clone): \"Has eaten carrot(0/1)\"\nMainCanvas/InfoPanel/requirements/requirement(Clone)/Image: [notMet]", screen);
-        Assert.Contains("requirement(Clone): \"Have a rabbithouse in garden\"\nMainCanvas/InfoPanel/requirements/requirement(Clone)/Image: [met]", screen);
+        Assert.Contains("requirement(Clone): \"Have a rabbit house in garden\"\nMainCanvas/InfoPanel/requirements/requirement(Clone)/Image: [met]", screen);
         screen = Game.Play("click info\nscreen");
         Assert.DoesNotContain("InfoPanel", screen);
         Assert.Contains("MainCanvas/Journal/pageAnimalInfo/headline: \"rabbit\"", screen);

@@ -210,8 +210,16 @@ public class ToolShopJournalTests
             Assert.Contains(line, screen);
         }
         Assert.Contains("requirement(Clone): \"Has eaten rabbit(1)\"", Game.Play("click resident\nscreen"));
-        Assert.Contains("requirement(Clone): \"Have a foxhouse in garden\"", Game.Play("click romance\nscreen"));
+        Assert.Contains("requirement(Clone): \"Have a fox house in garden\"", Game.Play("click romance\nscreen"));
         Assert.Contains("requirement(Clone): \"????\"", Game.Play("click variant\nscreen"));
+
+        // an animal without a more-info entry: its page opens and lists no requirements
+        LevelManager levels = Game.Find<LevelManager>("MainCamera");
+        levels.moreInfosToPrefabs = levels.moreInfosToPrefabs.Where(info => info.prefabName != "fox").ToArray();
+        screen = Game.Play("click back\nclick animals\nclick entry(Clone) 2\nscreen");
+        Assert.Contains("pageAnimalInfo/headline: \"fox\"", screen);
+        Assert.DoesNotContain("requirement(Clone)", screen);
+        Assert.DoesNotContain("requirement(Clone)", Game.Play("click romance\nscreen"));
 
         screen = Game.Play("press BButton\nscreen");
         Assert.DoesNotContain("Journal", screen);
@@ -251,7 +259,10 @@ public class ToolShopJournalTests
         Assert.Contains("headline: \"Buildings\"", Game.Play("wait 1\nscreen"));
         Assert.Equal(100, Money());
 
+        // the first product is one of level 1: the first listed one is selected for the controller
+        Game.Find<ShopScript>("Shop").products[0].neededLevel = 1;
         Assert.DoesNotContain("apple juice", Game.Play("click back\nclick Products\nscreen"));
+        Assert.Equal(Row("sour bonbon").gameObject, UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject);
         Game.Find<LevelManager>("MainCamera").ItemDroped("appleJuice");
         Assert.Contains("Text: \"apple juice    30\"", Game.Play("click back\nclick Products\nscreen"));
     }

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
-public class jornalScript : MonoBehaviour
+public class journalScript : MonoBehaviour
 {
     public GameObject levelManagerHost;
     public GameObject plantOrAnimalButton;
@@ -321,8 +321,8 @@ public class jornalScript : MonoBehaviour
 
         foreach (Object animalInGarden in rootPrefabObjectsInGarden)
         {
-            if (GameObject.Find(animalInGarden.name).GetComponent<rootPrefabProperties>().prefabName == animal.prefab
-                && GameObject.Find(animalInGarden.name).GetComponent<AnimalScript>().isActiveAndEnabled)
+            if (((AnimalScript)animalInGarden).GetComponent<rootPrefabProperties>().prefabName == animal.prefab
+                && ((AnimalScript)animalInGarden).isActiveAndEnabled)
             {
                 animalCountInGarden++;
             }
@@ -339,6 +339,11 @@ public class jornalScript : MonoBehaviour
 
     public void GetAnimalVisitRequirements()
     {
+        if (objectShowing == null)
+        {
+            ResetUILayer();
+            return;
+        }
         groundForVisit[] checkGround = objectShowing.GetComponent<WildAnimalScript>().groundVisit;
         inGardenForVisit[] checkGarden = objectShowing.GetComponent<WildAnimalScript>().inGardenVisit;
 
@@ -386,6 +391,11 @@ public class jornalScript : MonoBehaviour
 
     public void GetAnimalSesshaftRequirements()
     {
+        if (objectShowing == null)
+        {
+            ResetUILayer();
+            return;
+        }
         groundForSesshaft[] checkGround = objectShowing.GetComponent<WildAnimalScript>().groundSesshaft;
         inGardenForSesshaft[] checkGarden = objectShowing.GetComponent<WildAnimalScript>().inGardenSesshaft;
         eatForSesshaft[] checkEat = objectShowing.GetComponent<WildAnimalScript>().eatSesshaft;
@@ -452,6 +462,11 @@ public class jornalScript : MonoBehaviour
 
     public void GetAnimalLoveRequirements()
     {
+        if (objectShowing == null)
+        {
+            ResetUILayer();
+            return;
+        }
         groundForLove[] checkGround = objectShowing.GetComponent<AnimalScript>().groundLove;
         inGardenForLove[] checkGarden = objectShowing.GetComponent<AnimalScript>().inGardenLove;
         eatForLove[] checkEat = objectShowing.GetComponent<AnimalScript>().eatLove;
@@ -516,7 +531,7 @@ public class jornalScript : MonoBehaviour
 
         string animalName = objectShowing.GetComponent<rootPrefabProperties>().prefabName;
 
-        string needHouseText = "Have a " + animalName + "house in garden";
+        string needHouseText = "Have a " + animalName + " house in garden";
 
         GameObject needHouseInfo = Instantiate(
                     requirementsShowBox,
@@ -535,6 +550,10 @@ public class jornalScript : MonoBehaviour
     public void GetAnimalVariantRequirements()
     {
         ResetUILayer();
+        if (objectShowing == null)
+        {
+            return;
+        }
         string animalPrefab = objectShowing.GetComponent<rootPrefabProperties>().prefabName;
         string animalVariantNeeded = objectShowing.GetComponent<AnimalScript>().eatVariant;
 
