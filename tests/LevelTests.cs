@@ -28,12 +28,14 @@ public class LevelTests
         Assert.Equal(Color.white, GameObject.Find("AchievementMessage").GetComponent<Image>().color);
         Assert.Equal(15, levels.xp);
 
-        // a name with no achievement entry reaches each notice without an exception
+        // a name with no achievement entry reaches each notice without an exception, and counts for no other entry
         levels.PlantGrown("rose");
         levels.AnimalVisit("mole");
         levels.AnimalSesshaft("mole");
         levels.AnimalLove("mole");
         levels.AnimalVariant("mole");
+        Assert.False(levels.animalAchievements[0].visit || levels.animalAchievements[0].sesshaft || levels.animalAchievements[0].love || levels.animalAchievements[0].variant);
+        Assert.Equal(15, levels.xp);
     }
 
     [Fact]

@@ -176,7 +176,7 @@ public class LevelManager : MonoBehaviour
                 break;
             }
         }
-      
+        if (plantAchievements[hit].prefab != rootPrefab) return;
 
             if(plantAchievements[hit].grown == false)
             {
@@ -210,7 +210,7 @@ public class LevelManager : MonoBehaviour
                 break;
             }
         }
-      
+        if (animalAchievements[hit].prefab != rootPrefab) return;
 
         if(animalAchievements[hit].visit == false)
         {
@@ -238,7 +238,7 @@ public class LevelManager : MonoBehaviour
                 break;
             }
         }
-      
+        if (animalAchievements[hit].prefab != rootPrefab) return;
 
         if(animalAchievements[hit].sesshaft == false)
         {
@@ -265,7 +265,7 @@ public class LevelManager : MonoBehaviour
                 break;
             }
         }
-      
+        if (animalAchievements[hit].prefab != rootPrefab) return;
 
         if(animalAchievements[hit].love == false)
         {
@@ -292,7 +292,7 @@ public class LevelManager : MonoBehaviour
                 break;
             }
         }
-      
+        if (animalAchievements[hit].prefab != rootPrefab) return;
 
         if(animalAchievements[hit].variant == false)
         {
