@@ -220,11 +220,11 @@ public class WildAnimalScript : MonoBehaviour
             ground.foundInGarden = found;
         }
         //registers all prefabs which the wildAnimal needs in certain quantity in its canvas to visit the garden
-        rootPrefabProperties[] obj = FindObjectsOfType<rootPrefabProperties>();
+        rootPrefabProperties[] objectsInScene = FindObjectsOfType<rootPrefabProperties>();
         foreach (inGardenForVisit sessile_inGarden in inGardenVisit)
         {
             int foundedObjects = 0;
-            foreach (rootPrefabProperties sessile in obj)
+            foreach (rootPrefabProperties sessile in objectsInScene)
             {      
                 if (sessile.GetComponent<rootPrefabProperties>().prefabName == sessile_inGarden.PrefabInGarden)
                 {
@@ -284,7 +284,7 @@ public class WildAnimalScript : MonoBehaviour
         foreach (inGardenForSesshaft sessile_inGarden in inGardenSesshaft)
         {
             int foundedObjects = 0;
-            foreach (rootPrefabProperties sessile in obj)
+            foreach (rootPrefabProperties sessile in objectsInScene)
             {
                 if (sessile.GetComponent<rootPrefabProperties>().prefabName == sessile_inGarden.PrefabInGarden)
                 {
@@ -297,7 +297,7 @@ public class WildAnimalScript : MonoBehaviour
         foreach (eatForSesshaft sessile_inGarden in eatSesshaft)
         {
             int foundedObjects = 0;
-            foreach (rootPrefabProperties sessile in obj)
+            foreach (rootPrefabProperties sessile in objectsInScene)
             {
                 if (sessile.GetComponent<rootPrefabProperties>().prefabName == sessile_inGarden.PrefabEat
                     && foundedObjects < (sessile_inGarden.countOfEat- sessile_inGarden.eatedObjects))
