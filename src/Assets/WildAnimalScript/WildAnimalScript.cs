@@ -599,13 +599,13 @@ public class WildAnimalScript : MonoBehaviour
             Vector3 pos1 = gameObject.transform.position;
             Vector3 pos2 = goalObject.transform.position;
             Vector3 direction = pos2 - pos1;
-            float neededRotationVector = Mathf.Atan(direction.x / direction.z) * Mathf.Rad2Deg;
+            float neededRotationAngle = Mathf.Atan(direction.x / direction.z) * Mathf.Rad2Deg;
             if ((direction.x <= 0 && direction.z <= 0) || (direction.x >= 0 && direction.z <= 0))
             {
-                neededRotationVector -= 180;
+                neededRotationAngle -= 180;
             }
-            Debug.Log("neededRotationVector" + pos1 + pos2 + direction + neededRotationVector);
-            transform.eulerAngles = new Vector3(gameObject.transform.rotation.eulerAngles.x, neededRotationVector, gameObject.transform.rotation.eulerAngles.z);
+            Debug.Log("neededRotationVector" + pos1 + pos2 + direction + neededRotationAngle);
+            transform.eulerAngles = new Vector3(gameObject.transform.rotation.eulerAngles.x, neededRotationAngle, gameObject.transform.rotation.eulerAngles.z);
         }
     }
     private void getLiveOfCollidingObject()
