@@ -33,8 +33,7 @@ public class SourAnimalScript : WildAnimalScript
 
             foreach(var element in spawningItems)
             {
-                var vector = new Vector3(Random.Range(minPosX, maxPosX), posY, Random.Range(minPosZ, maxPosZ));
-                Instantiate(element, vector, Quaternion.identity);
+                Instantiate(element, new Vector3(Random.Range(minPosX, maxPosX), posY, Random.Range(minPosZ, maxPosZ)), Quaternion.identity);
             }
             Destroy(gameObject);
         }
