@@ -71,18 +71,18 @@ public class HandCursor : MonoBehaviour
 
         if (cursorFollowObject != null && !objectTaken)
         {
-            float p1;
+            float largerScale;
 
             if (cursorFollowObject.transform.localScale.x > cursorFollowObject.transform.localScale.z)
             {
-                p1 = cursorFollowObject.transform.localScale.x;
+                largerScale = cursorFollowObject.transform.localScale.x;
             }
             else
             {
-                p1 = cursorFollowObject.transform.localScale.z;
+                largerScale = cursorFollowObject.transform.localScale.z;
             }
-            CursorSize.x = p1;
-            CursorSize.z = p1;
+            CursorSize.x = largerScale;
+            CursorSize.z = largerScale;
             transform.localScale = CursorSize;
 
             CursorPosition.x = cursorFollowObject.transform.position.x;
@@ -217,10 +217,10 @@ public class HandCursor : MonoBehaviour
 
                     takePosition.y = 0;
 
-                    var a = takenObject.AddComponent<rootPrefabProperties>();
-                    a.prefabName = takenRootPrefabName;
-                    a.price = takenRootPrefabPrice;
-                    a.notSellable = takenRootPrefabNotSellable;
+                    var newRootPrefabProperties = takenObject.AddComponent<rootPrefabProperties>();
+                    newRootPrefabProperties.prefabName = takenRootPrefabName;
+                    newRootPrefabProperties.price = takenRootPrefabPrice;
+                    newRootPrefabProperties.notSellable = takenRootPrefabNotSellable;
 
                     takenObject.transform.parent = null;
                     takenObject.GetComponent<Rigidbody>().useGravity = true;
@@ -882,18 +882,18 @@ public class HandCursor : MonoBehaviour
         objectReadyToPlace = true;
         cursorFollowObject = buyObject;
 
-        float p1;
+        float largerScale;
 
         if (cursorFollowObject.transform.localScale.x > cursorFollowObject.transform.localScale.z)
         {
-            p1 = cursorFollowObject.transform.localScale.x;
+            largerScale = cursorFollowObject.transform.localScale.x;
         }
         else
         {
-            p1 = cursorFollowObject.transform.localScale.z;
+            largerScale = cursorFollowObject.transform.localScale.z;
         }
-        CursorSize.x = p1;
-        CursorSize.z = p1;
+        CursorSize.x = largerScale;
+        CursorSize.z = largerScale;
         transform.localScale = CursorSize;
 
         //force objectTaken
