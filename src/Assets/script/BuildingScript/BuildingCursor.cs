@@ -250,26 +250,26 @@ public class BuildingCursor : MonoBehaviour
 
         if(detectedRootPrefabName != "")
         {
-            string text1 = "object: " + detectedRootPrefabName;
+            string objectText = "object: " + detectedRootPrefabName;
 
-            string text2;
+            string objectCostText;
             if(!detectedRootPrefabNotSellable)
             {
-                text2 = "obj cost: " + detectedRootPrefabPrice.ToString();
+                objectCostText = "obj cost: " + detectedRootPrefabPrice.ToString();
             } else
             {
-                text2 = "obj cost: -";
+                objectCostText = "obj cost: -";
             }
 
-            builderMenuUI.transform.Find("object").GetComponent<Text>().text = text1;
-            builderMenuUI.transform.Find("objectCost").GetComponent<Text>().text = text2;
+            builderMenuUI.transform.Find("object").GetComponent<Text>().text = objectText;
+            builderMenuUI.transform.Find("objectCost").GetComponent<Text>().text = objectCostText;
         } else
         {
-            string text1 = "object: " + "-";
-            string text2 = "object cost: " + "-";
+            string objectText = "object: " + "-";
+            string objectCostText = "object cost: " + "-";
 
-            builderMenuUI.transform.Find("object").GetComponent<Text>().text = text1;
-            builderMenuUI.transform.Find("objectCost").GetComponent<Text>().text = text2;
+            builderMenuUI.transform.Find("object").GetComponent<Text>().text = objectText;
+            builderMenuUI.transform.Find("objectCost").GetComponent<Text>().text = objectCostText;
         }
 
         if(Input.GetButtonDown("XButton")  && buyMode && takenObject != gameObject)
@@ -719,14 +719,14 @@ public class BuildingCursor : MonoBehaviour
 
     private IEnumerator notAllowedToGroundEffect()
     {
-        var mat = gameObject.GetComponent("Halo");
-        mat.GetType().GetProperty("enabled").SetValue(GetComponent("Halo"), true, null);
+        var halo = gameObject.GetComponent("Halo");
+        halo.GetType().GetProperty("enabled").SetValue(GetComponent("Halo"), true, null);
         yield return new WaitForSeconds(0.125f);
-        mat.GetType().GetProperty("enabled").SetValue(GetComponent("Halo"), false, null);
+        halo.GetType().GetProperty("enabled").SetValue(GetComponent("Halo"), false, null);
         yield return new WaitForSeconds(0.125f);
-        mat.GetType().GetProperty("enabled").SetValue(GetComponent("Halo"), true, null);
+        halo.GetType().GetProperty("enabled").SetValue(GetComponent("Halo"), true, null);
         yield return new WaitForSeconds(0.125f);
-        mat.GetType().GetProperty("enabled").SetValue(GetComponent("Halo"), false, null);
+        halo.GetType().GetProperty("enabled").SetValue(GetComponent("Halo"), false, null);
         yield return new WaitForSeconds(0.125f);
 
     }
