@@ -78,10 +78,10 @@ public class Shovel : MonoBehaviour
 			}
 
 			Debug.Log("ABC" + transform.localScale);
-			var greaterVector = cursorFollowObject.transform.localScale.x > cursorFollowObject.transform.localScale.z? cursorFollowObject.transform.localScale.x:cursorFollowObject.transform.localScale.z;
+			var greaterScale = cursorFollowObject.transform.localScale.x > cursorFollowObject.transform.localScale.z? cursorFollowObject.transform.localScale.x:cursorFollowObject.transform.localScale.z;
 			
-			CursorSize.x = greaterVector;
-			CursorSize.z = greaterVector;
+			CursorSize.x = greaterScale;
+			CursorSize.z = greaterScale;
 			transform.localScale = CursorSize;
 
 		
@@ -221,11 +221,11 @@ public class Shovel : MonoBehaviour
 					alreadyExecute = false;
 				}
 
-				var greaterVector = other.transform.localScale.x > other.transform.localScale.z? other.transform.localScale.x:other.transform.localScale.z;
+				var greaterScale = other.transform.localScale.x > other.transform.localScale.z? other.transform.localScale.x:other.transform.localScale.z;
 
 
-				CursorSize.x = greaterVector;
-				CursorSize.z = greaterVector;
+				CursorSize.x = greaterScale;
+				CursorSize.z = greaterScale;
 			}
 		}
 	}
