@@ -85,18 +85,18 @@ public class SellCursor : MonoBehaviour {
                 }
             }
             string itemPricPre = "item cost: "+cursorFollowObject.GetComponent<rootPrefabProperties>().price.ToString();
-            string totalPrePre = "total: "+sumOfSelling.ToString();
+            string totalPre = "total: "+sumOfSelling.ToString();
             sellerMenuUI.transform.Find("item").GetComponent<Text>().text = itemNamePre;
             sellerMenuUI.transform.Find("itemCost").GetComponent<Text>().text = itemPricPre;
-            sellerMenuUI.transform.Find("total").GetComponent<Text>().text = totalPrePre;
+            sellerMenuUI.transform.Find("total").GetComponent<Text>().text = totalPre;
         }
         else {
             string itemNamePre = "item: -";
             string itemPricPre = "item cost: -";
-            string totalPrePre = "total: " + sumOfSelling.ToString();
+            string totalPre = "total: " + sumOfSelling.ToString();
             sellerMenuUI.transform.Find("item").GetComponent<Text>().text = itemNamePre;
             sellerMenuUI.transform.Find("itemCost").GetComponent<Text>().text = itemPricPre;
-            sellerMenuUI.transform.Find("total").GetComponent<Text>().text = totalPrePre;
+            sellerMenuUI.transform.Find("total").GetComponent<Text>().text = totalPre;
         }
 
         if (cursorFollowObject != null) {
