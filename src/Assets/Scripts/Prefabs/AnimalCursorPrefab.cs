@@ -21,19 +21,19 @@ public class AnimalCursorPrefab : MonoBehaviour
 
         if (cursorFollowObject != null && GameObject.Find("Cursor").GetComponent<HandCursor>().animalCursor2)
         {
-            float f;
+            float largerScale;
 
             if (cursorFollowObject.transform.localScale.x > cursorFollowObject.transform.localScale.z)
             {
-                f = cursorFollowObject.transform.localScale.x;
+                largerScale = cursorFollowObject.transform.localScale.x;
             }
             else
             {
-                f = cursorFollowObject.transform.localScale.z;
+                largerScale = cursorFollowObject.transform.localScale.z;
             }
 
-            CursorSize.x = f;
-            CursorSize.z = f;
+            CursorSize.x = largerScale;
+            CursorSize.z = largerScale;
             transform.localScale = CursorSize;
 
             CursorPosition = transform.position;
