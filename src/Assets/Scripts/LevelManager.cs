@@ -142,7 +142,7 @@ public class LevelManager : MonoBehaviour
        int currentXP = xp - minXP;
       UnityEngine.Debug.Log("minXP>"+minXP+"maxXP"+maxXP+"currentXP" + currentXP);
 
-       float fillAmount = ((float) currentXP / (float) maxXP);
+       float fillAmount = ((float) currentXP / maxXP);
     xpBar.GetComponent<Slider>().value = fillAmount;
     fraction.GetComponent<Text>().text = currentXP.ToString() + "/" + maxXP.ToString();
     }
@@ -395,7 +395,7 @@ public class LevelManager : MonoBehaviour
 
        int currentXP = xp - minXP;
       UnityEngine.Debug.Log("minXP>"+minXP+"maxXP"+maxXP+"currentXP" + currentXP);
-       float fillAmount = ((float) currentXP / (float) maxXP);
+       float fillAmount = ((float) currentXP / maxXP);
     xpBar.GetComponent<Slider>().value = fillAmount;
     fraction.GetComponent<Text>().text = currentXP.ToString() + "/" + maxXP.ToString();
      }

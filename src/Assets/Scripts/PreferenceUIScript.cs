@@ -427,7 +427,7 @@ public class PreferenceUIScript : MonoBehaviour
         TextPlantAge.text = "Age: " + age.ToString() + " Days";
         TextPlantIsGrown.text = "Has grown: " + grown.ToString();
         TextProcessBar.text = (ageDayInHour - (finishedTime - neededHours)).ToString() + "h/" + neededHours.ToString() + "h";
-        GrowProcessBar.value = (float)(ageDayInHour - (finishedTime - neededHours)) / (float)neededHours;
+        GrowProcessBar.value = (float)(ageDayInHour - (finishedTime - neededHours)) / neededHours;
     }
 
     private void ResetUILayer(){
