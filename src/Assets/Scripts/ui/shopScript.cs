@@ -136,15 +136,15 @@ public class ShopScript : MonoBehaviour {
             moneyUI.SetActive(true);
             selectedObject = product;
             gameObject.SetActive(false);
-            GameObject obj = Instantiate(product.prefab);
+            GameObject buyObject = Instantiate(product.prefab);
             if (!product.building) {
                 cursor.GetComponent<Cursor>().selectTool = Tools.hand;
-                cursor.GetComponent<HandCursor>().placeInBuyMode(obj);
+                cursor.GetComponent<HandCursor>().placeInBuyMode(buyObject);
             }
 
             else {
                 cursor.GetComponent<Cursor>().selectTool = Tools.builder;
-                cursor.GetComponent<BuildingCursor>().placeInBuyMode(obj);
+                cursor.GetComponent<BuildingCursor>().placeInBuyMode(buyObject);
             }
         }
 
