@@ -132,9 +132,9 @@ public class TerrainScript : MonoBehaviour
         var helpTerrainData = (float[,,])convertedToArray.GetValue(5);
 
 
-        int _countOfGroundTextures = 0;
-        int _countOfDryGroundTextures = 0;
         int _countOfGrassTextures = 0;
+        int _countOfDryGroundTextures = 0;
+        int _countOfGroundTextures = 0;
 
         for (var z = gridZFrom; z <= gridZTo; z++)
         {
@@ -142,7 +142,7 @@ public class TerrainScript : MonoBehaviour
             {
                 if (helpTerrainData[z, x, 0] == 1)
                 {
-                    _countOfGroundTextures++;
+                    _countOfGrassTextures++;
                 }
                 if (helpTerrainData[z, x, 1] == 1)
                 {
@@ -151,14 +151,14 @@ public class TerrainScript : MonoBehaviour
                 if (helpTerrainData[z, x, 2] == 1)
                 {
 
-                    _countOfGrassTextures++;
+                    _countOfGroundTextures++;
                 }
                 helpTerrainData[z, x, 2] = 1f;
             }
         }
-        countOfGrass = _countOfGroundTextures;
+        countOfGrass = _countOfGrassTextures;
         countOfDryGround = _countOfDryGroundTextures;
-        countOfGround = _countOfGrassTextures;
+        countOfGround = _countOfGroundTextures;
     }
     public void drawBorderLine(float coordX1, float coordX2, float coordZ1, float coordZ2)
     {
@@ -256,12 +256,12 @@ public class TerrainScript : MonoBehaviour
                 int flippedY = height - 1 - y;
 
                 // read the alpha values
-                float ground = alphamapData[flippedY, x, 0];
+                float grass = alphamapData[flippedY, x, 0];
                 float dryGround = alphamapData[flippedY, x, 1];
-                float grass = alphamapData[flippedY, x, 2];
+                float ground = alphamapData[flippedY, x, 2];
 
                 // determine the color for the mask With textures, [0] = Grass, [1] = Dryground, [2] = Ground
-                if (ground > 0.5f && dryGround < 0.5f && grass < 0.5f)
+                if (grass > 0.5f && dryGround < 0.5f && ground < 0.5f)
                 {
                     colors[y * width + x] = new Color32(255, 255, 255, 255);
                 }
