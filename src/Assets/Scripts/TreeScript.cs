@@ -75,9 +75,9 @@ public class TreeScript : MonoBehaviour
                 this.anim.speed = 1;
             }
 
-            var playSpeed = this.neededHours * 60;
-            Debug.Log(this.anim.GetCurrentAnimatorStateInfo(0).IsName("grow").ToString() + (1 / (playSpeed / this.secsAnimState)).ToString() + "GetCurrentAnimatorStateInfo" + this.anim.GetCurrentAnimatorStateInfo(0).length + " " + playSpeed.ToString() + " " + this.secsAnimState.ToString());
-            anim.speed = 1 / (playSpeed / this.secsAnimState);
+            var neededTime = this.neededHours * 60;
+            Debug.Log(this.anim.GetCurrentAnimatorStateInfo(0).IsName("grow").ToString() + (1 / (neededTime / this.secsAnimState)).ToString() + "GetCurrentAnimatorStateInfo" + this.anim.GetCurrentAnimatorStateInfo(0).length + " " + neededTime.ToString() + " " + this.secsAnimState.ToString());
+            anim.speed = 1 / (neededTime / this.secsAnimState);
         }
         
         this.ageDayInHour = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<TimeScript>().hours;
