@@ -24,7 +24,7 @@ public class DayNightCircleScript : MonoBehaviour
         int night = timeScript.beginnOfNight;
         if (timeScript.dayTimeCondition == dayTime.isDay)
         {
-            float percentageOfDay = ((float)currentHour + currentMinute/60 - (float)morning) / ((float)night - (float)morning);
+            float percentageOfDay = ((float)currentHour + currentMinute/60 - morning) / (night - morning);
             Debug.Log("percentageOfDay" + percentageOfDay);
             //Sun rotating to create day light
 
@@ -37,12 +37,12 @@ public class DayNightCircleScript : MonoBehaviour
             //from 0h til morning
             if (currentHour >= 0 && currentHour < morning)
             {
-                nightHour = 24 - night + (float)currentHour + (float)currentMinute / 60;
+                nightHour = 24 - night + (float)currentHour + currentMinute / 60;
             }
             //from night til rest
             else
             {
-                nightHour = (float)currentHour - night + (float)currentMinute / 60;
+                nightHour = (float)currentHour - night + currentMinute / 60;
             }
             float percentageOfNight = (nightHour) / (24 - (night - morning));
             gameObject.transform.rotation = Quaternion.AngleAxis(180 * (percentageOfNight), Vector3.left);
