@@ -49,11 +49,11 @@ public class DayNightCircleScript : MonoBehaviour
             moonLight.transform.rotation = Quaternion.AngleAxis(180 * (percentageOfNight) + 180, Vector3.left);
             Debug.Log("percentageOfNight" + percentageOfNight);
         }
-        float hg = Vector3.Dot(gameObject.transform.forward, Vector3.down);
+        float sunHeight = Vector3.Dot(gameObject.transform.forward, Vector3.down);
 
         //change moonlight
-        moonLight.GetComponent<Light>().intensity = Mathf.Lerp(maxMoonLightIntensity, 0, lightChangeCurve.Evaluate(hg));
-        RenderSettings.ambientLight = Color.Lerp(nightAmbientLight, dayAmbientLight, lightChangeCurve.Evaluate(hg));
+        moonLight.GetComponent<Light>().intensity = Mathf.Lerp(maxMoonLightIntensity, 0, lightChangeCurve.Evaluate(sunHeight));
+        RenderSettings.ambientLight = Color.Lerp(nightAmbientLight, dayAmbientLight, lightChangeCurve.Evaluate(sunHeight));
 
 
     }
